@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace SellaVo
+{
+    /// <summary>
+    /// Wraps a native configuration reader. It owns that native object and, when present, a native
+    /// string list used to collect error text.
+    /// </summary>
+    public unsafe class PvConfigurationReader : IDisposable
+    {
+        #region Constructor
+
+        public PvConfigurationReader()
+        {
+            mErrorPrefix = "";
+            mThis = new PvConfigurationReader_ThisPtr();
+
+            try
+            {
+                // The ThisPtr holder exists before this call, so the catch below always has a
+                // holder to read the pointer from.
+                mThis.ptr = Utilities.SellaVo_PvConfigurationReader_new();
+            }
+            catch
+            {
+                Utilities.SellaVo_PvConfigurationReader_delete(mThis.ptr);
+                throw;
+            }
+            finally
+            {
+                // Keeps this wrapper reachable until the native call returns, so its finalizer
+                // cannot delete the native object mid-construction.
+                GC.KeepAlive(this);
+            }
+        }
+
+        #endregion
+
+        #region Destructors
+
+        unsafe ~PvConfigurationReader()
+        {
+            Dispose(false);
+        }
+
+        protected virtual void Dispose(bool aDisposing)
+        {
+            FreeResources();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        internal unsafe void FreeResources()
+        {
+            PvConfigurationReader_ThisPtr tp;
+            PvStringList_ThisPtr tp2;
+
+            // Each field is set to null after its delete, so calling this again does nothing.
+            if ((tp2 = mInternalErrorList) != null)
+            {
+                //Must free PvStringList, which is a helper
+                Utilities.SellaVo_PvStringList_Free(tp2);
+                // Free runs first to release the strings held by the list; delete then releases
+                // the list itself.
+                Utilities.SellaVo_PvStringList_delete(tp2);
+                mInternalErrorList = null;
+            }
+
+            if ((tp=mThis) != null)
+            {
+                Utilities.SellaVo_PvConfigurationReader_delete(tp);
+                mThis = null;
+            }
+        }
+
+        #endregion
+
+        #region Description helpers
+
+        internal unsafe void UpdateErrorList()
+        {
+            // Errors are only collected when an error list exists. New strings are appended and
+            // existing entries are kept.
+            if (mErrorList != null)
+            {
+                PvString_ThisPtr s;
+                PvStringList_ThisPtr sp = mInternalErrorList;
+
+                if (sp != null)
+                {
+                    // GetIterator returns null for an empty list. GetNext returns null after the
+                    // last string, which ends the loop.
+                    s = Utilities.SellaVo_PvStringList_GetIterator(sp);
+                    if (s != null)
+                    {
+                        do
+                        {
+                            mErrorList.Add(Marshal.ConvertPvStringPointer(s));
+                            s = Utilities.SellaVo_PvStringList_GetNext(mInternalErrorList);
+                        } while (s != null);
+                    }
+                }
+            }
+
+            GC.KeepAlive(this);
+        }
+
+        private List<string> mErrorList;
+        private string mErrorPrefix;
+        private PvStringList_ThisPtr mInternalErrorList; //helper pointer to interact with C API to get error list
+
+        #endregion
+
+        #region Member access methods
+
+        internal unsafe PvConfigurationReader_ThisPtr GetThis()
+        {
+            return mThis;
+        }
+
+        private PvConfigurationReader_ThisPtr mThis;
+
+        #endregion
+    }
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+
+namespace SellaVo
+{
+    public abstract partial class PvDevice : IDisposable
+    {
+        internal bool mPvDeviceFree;
+        internal PvDeviceInfo mDeviceInfo;
+        private PvGenParameterArray mParameters;
+        private PvGenParameterArray mGenLink;
+        private unsafe NativePvDeviceEventSink* mSink;
+        private unsafe global::PvDevice* mThis;
+        private List<PvGenParameter> mEventGenICamList;
+        public event OnLinkDisconnectedHandler OnLinkDisconnected;
+        public event OnLinkReconnectedHandler OnLinkReconnected;
+        public event OnEvent OnEvent;
+        public event OnEventSafe OnEventSafe;
+        public event OnEventGenICam OnEventGenICam;
+        public event OnCmdLinkRead OnCmdLinkRead;
+        public event OnCmdLinkReadSafe OnCmdLinkReadSafe;
+        public event OnCmdLinkWrite OnCmdLinkWrite;
+        public event OnCmdLinkWriteSafe OnCmdLinkWriteSafe;
+
+        private void dtor()
+        {
+            FreeResources();
+        }
+
+        private void finalizer()
+        {
+            FreeResources();
+        }
+
+        public static PvDevice CreateAndConnect(string aInfo)
+        {
+            // Split keeps empty parts, so a string like "a..b." also has four parts and goes down
+            // the GigE path.
+            if (aInfo.Split(new[] { '.' }).Length == 4)
+                try
+                {
+                    var pvDeviceGEV = new PvDeviceGEV();
+                    pvDeviceGEV.Connect(aInfo);
+                    return pvDeviceGEV;
+                }
+                catch (PvException nativeException)
+                {
+                    // Only the result code is kept, so the new exception loses the original stack
+                    // trace.
+                    throw new PvException(nativeException.Result);
+                }
+
+            if (aInfo.Split(new[] { ':' }).Length == 6)
+                try
+                {
+                    var pvDeviceGEV2 = new PvDeviceGEV();
+                    pvDeviceGEV2.Connect(aInfo);
+                    return pvDeviceGEV2;
+                }
+                catch (PvException nativeException4)
+                {
+                    throw new PvException(nativeException4.Result);
+                }
+
+            if (aInfo.Split(new[] { '-' }).Length == 4)
+            {
+                PvDeviceU3V pvDeviceU3V2;
+                try
+                {
+                    pvDeviceU3V2 = new PvDeviceU3V();
+                    pvDeviceU3V2.Connect(aInfo);
+                }
+                catch (PvException nativeException3)
+                {
+                    throw new PvException(nativeException3.Result);
+                }
+
+                return pvDeviceU3V2;
+            }
+
+            // Any other string tries GigE first and then USB3. If both fail, only the USB3 failure
+            // is reported.
+            try
+            {
+                var pvDeviceGEV3 = new PvDeviceGEV();
+                pvDeviceGEV3.Connect(aInfo);
+                return pvDeviceGEV3;
+            }
+            catch (PvException)
+            {
+                try
+                {
+                    var pvDeviceU3V = new PvDeviceU3V();
+                    pvDeviceU3V.Connect(aInfo);
+                    return pvDeviceU3V;
+                }
+                catch (PvException nativeException2)
+                {
+                    throw new PvException(nativeException2.Result);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each raise method copies the event into a local first, so a handler removed on another
+        /// thread cannot leave a null delegate to be called.
+        /// </summary>
+        protected void raise_OnLinkDisconnected(PvDevice value0)
+        {
+            OnLinkDisconnectedHandler onLinkDisconnected = OnLinkDisconnected;
+            if (onLinkDisconnected != null) onLinkDisconnected(value0);
+        }
+
+        protected void raise_OnLinkReconnected(PvDevice value0)
+        {
+            OnLinkReconnectedHandler onLinkReconnected = OnLinkReconnected;
+            if (onLinkReconnected != null) onLinkReconnected(value0);
+        }
+
+        protected unsafe void raise_OnEvent(PvDevice value0, ushort value1, ushort value2, ulong value3,
+            ulong value4, byte* value5, uint value6)
+        {
+            OnEvent onEvent = OnEvent;
+            if (onEvent != null) onEvent(value0, value1, value2, value3, value4, value5, value6);
+        }
+
+        protected void raise_OnEventSafe(PvDevice value0, ushort value1, ushort value2, ulong value3,
+            ulong value4, byte[] value5)
+        {
+            OnEventSafe onEventSafe = OnEventSafe;
+            if (onEventSafe != null) onEventSafe(value0, value1, value2, value3, value4, value5);
+        }
+
+        protected void raise_OnEventGenICam(PvDevice value0, ushort value1, ushort value2,
+            ulong value3, ulong value4, List<PvGenParameter> value5)
+        {
+            OnEventGenICam onEventGenICam = OnEventGenICam;
+            if (onEventGenICam != null) onEventGenICam(value0, value1, value2, value3, value4, value5);
+        }
+
+        protected unsafe void raise_OnCmdLinkRead(PvDevice value0, byte* value1, long value2,
+            long value3)
+        {
+            OnCmdLinkRead onCmdLinkRead = OnCmdLinkRead;
+            if (onCmdLinkRead != null) onCmdLinkRead(value0, value1, value2, value3);
+        }
+
+        protected void raise_OnCmdLinkReadSafe(PvDevice value0, byte[] value1, long value2)
+        {
+            OnCmdLinkReadSafe onCmdLinkReadSafe = OnCmdLinkReadSafe;
+            if (onCmdLinkReadSafe != null) onCmdLinkReadSafe(value0, value1, value2);
+        }
+
+        protected unsafe void raise_OnCmdLinkWrite(PvDevice value0, byte* value1, long value2,
+            long value3)
+        {
+            OnCmdLinkWrite onCmdLinkWrite = OnCmdLinkWrite;
+            if (onCmdLinkWrite != null) onCmdLinkWrite(value0, value1, value2, value3);
+        }
+
+        protected void raise_OnCmdLinkWriteSafe(PvDevice value0, byte[] value1, long value2)
+        {
+            OnCmdLinkWriteSafe onCmdLinkWriteSafe = OnCmdLinkWriteSafe;
+            if (onCmdLinkWriteSafe != null) onCmdLinkWriteSafe(value0, value1, value2);
+        }
+
+        internal unsafe global::PvDevice* GetThis()
+        {
+            return mThis;
+        }
+
+        internal void OnLinkDisconnectedLink()
+        {
+            OnLinkDisconnectedHandler onLinkDisconnected = OnLinkDisconnected;
+            if (onLinkDisconnected != null) onLinkDisconnected(this);
+        }
+
+        internal void OnLinkReconnectedLink()
+        {
+            OnLinkReconnectedHandler onLinkReconnected = OnLinkReconnected;
+            if (onLinkReconnected != null) onLinkReconnected(this);
+        }
+
+        /// <summary>
+        /// The event list is reused on every call and cleared first. A handler that keeps the list
+        /// will see it overwritten by the next event.
+        /// </summary>
+        internal unsafe void OnEventGenICamLink(ushort aEventID, ushort aChannel, ulong aBlockID,
+            ulong aTimestamp, void* aData)
+        {
+            // A null or empty parameter list still raises the event, but with a null list, so
+            // handlers must check for null.
+            if (aData != null && Module1.PvGenParameterListGetSize((PvGenParameterList*)aData) != 0U)
+            {
+                if (mEventGenICamList == null)
+                {
+                    mEventGenICamList = new List<PvGenParameter>();
+                }
+
+                var localList = mEventGenICamList;
+                localList.Clear();
+                var firstParameter = Module1.PvGenParameterListGetFirst((PvGenParameterList*)aData);
+
+                if (firstParameter != null)
+                    do
+                    {
+                        // Every native parameter is mapped to its cached wrapper through
+                        // Parameters, so the same native parameter always gives back the same
+                        // object.
+                        localList.Add(Parameters.GetParameterWrapper(firstParameter));
+                        firstParameter = Module1.PvGenParameterListGetNext((PvGenParameterList*)aData);
+                    } while (firstParameter != null);
+
+                var eventGenICam = OnEventGenICam;
+                if (eventGenICam != null) eventGenICam(this, aEventID, aChannel, aBlockID, aTimestamp, localList);
+
+                return;
+            }
+
+            var eventGenICam2 = OnEventGenICam;
+            if (eventGenICam2 != null) eventGenICam2(this, aEventID, aChannel, aBlockID, aTimestamp, null);
+        }
+
+        /// <summary>
+        /// The constructor allocates a 104-byte native block and builds the event sink in it,
+        /// handing over the callbacks that forward native events to this object.
+        /// </summary>
+        protected unsafe PvDevice()
+        {
+            mPvDeviceFree = false;
+            mParameters = null;
+            mGenLink = null;
+            mThis = null;
+            mEventGenICamList = null;
+            var rawVector = (NativePvDeviceEventSink*)Module1.@new(104UL);
+            NativePvDeviceEventSink* sink;
+            var num = 0;
+
+            try
+            {
+                if (rawVector != null)
+                {
+                    sink = Module1.NativePvDeviceEventSinkConstruct(rawVector, OnLinkDisconnectedLink, OnLinkReconnectedLink,
+                        OnEventLink, OnEventGenICamLink, OnCmdLinkReadLink, OnCmdLinkWriteLink);
+                    num = 1;
+                }
+                else
+                {
+                    sink = null;
+                    num = 1;
+                }
+            }
+            finally
+            {
+                // The block is deleted only if construction throws, which leaves num at 0. Once
+                // the sink is built, it belongs to mSink.
+                if (num == 0) Module1.delete(rawVector, 104UL);
+            }
+
+            mSink = sink;
+            // KeepAlive holds this object until the sink is stored, so it cannot be collected
+            // while the native side still points at its callbacks.
+            GC.KeepAlive(this);
+        }
+
+
+        /// <summary>
+        /// Both the dispose path and the finalizer path end in FreeResources.
+        /// </summary>
+        protected virtual void Dispose(bool dispose)
+        {
+            if (dispose)
+                dtor();
+            else
+                finalizer();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

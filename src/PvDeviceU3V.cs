@@ -1,0 +1,24 @@
+namespace SellaVo
+{
+    public unsafe partial class PvDeviceU3V : PvDevice
+    {
+        #region Destructors
+
+        protected override void Dispose(bool aDisposing)
+        {
+            try
+            {
+                // Own resources are freed first. The finally block guarantees base device cleanup
+                // still runs.
+                FreeResources();
+            }
+            finally
+            {
+                base.Dispose(aDisposing);
+            }
+        }
+
+        #endregion
+
+    }
+}

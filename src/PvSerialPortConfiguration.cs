@@ -1,0 +1,21 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+// Implementation for a value (struct) class.
+//
+[StructLayout(LayoutKind.Sequential, Size=16)]
+[NativeCppClass]
+internal struct PvSerialPortConfiguration
+{
+    /// <summary>
+    /// Placeholder field; the declared Size of 16 sets the layout to match the native object.
+    /// </summary>
+    private int mData;
+
+    [SpecialName]
+    unsafe public static void Apply(PvSerialPortConfiguration* _this)
+    {
+        // _this must point to a live native configuration.
+        NativeMethods.PvSerialPortConfiguration_Apply(_this);
+    }
+}

@@ -1,0 +1,34 @@
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.CompilerServices;
+
+// Implementation for the ref class PvUSBHostController.
+//
+namespace SellaVo
+{
+    /// <summary>
+    /// Adds no native state of its own, so disposal only forwards to the base class for both the
+    /// explicit and the finalizer path.
+    /// </summary>
+    public class PvUSBHostController : PvInterface
+    {
+        [HandleProcessCorruptedStateExceptions]
+        unsafe protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool aDisposing)
+        {
+            // Both branches call the base with the same flag; the early return only keeps the two
+            // paths apart.
+            if (aDisposing)
+            {
+                // Expanding dtor: Call base class dtor.
+                base.Dispose(aDisposing);
+                // dtor end.
+
+                return; 
+            }
+
+            // Expanding dtor: Call base class dtor.
+            base.Dispose(aDisposing);
+            // dtor end.
+        }
+    }
+}
