@@ -623,6 +623,26 @@ namespace SellaVo
 			GC.KeepAlive( this );
 		}
 
+		unsafe internal void DrawStrechDIBits ( HDC__* aDC )
+		{
+			throw new NotImplementedException ();
+		}
+
+		internal void CreateFontDC ()
+		{
+			throw new NotImplementedException ();
+		}
+
+		internal void ClearROI ()
+		{
+			throw new NotImplementedException ();
+		}
+
+		unsafe internal void DrawROI ( HDC__* aDC, bool aErase )
+		{
+			throw new NotImplementedException ();
+		}
+
 		/// <summary>Disposes the DisplayEngine object and frees all internal resources.</summary>
 		protected override void Dispose ( bool aDisposing )
 		{

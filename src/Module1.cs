@@ -760,4 +760,167 @@ internal partial class Module1
         IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
         return (delegate*<void*>)functionPointer.ToPointer();
     }
+
+    internal static ushort s_lockDepth;
+    internal unsafe static void* s_storedHandle;
+    internal static int s_moduleRefCount;
+    internal static int s_appDomainFlag;
+    internal static int s_unloadGuard;
+    internal static bool s_pendingFlag;
+    internal static b.Progress s_startupProgress;
+    internal static b.Progress s_shutdownProgress;
+    internal static b.Progress s_registrationProgress;
+    internal static b.Progress s_initProgress;
+    internal static bool s_initialized;
+    internal static bool s_defaultDomainActive;
+    internal static bool s_nativeStartupActive;
+    internal static bool s_nativeCrtInitialized;
+    internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+    // No native DllMain runs before this module, so the reason stays at its "none" value.
+    internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
+    // The at-exit lists hold function pointers, but are typed void*: Mono cannot load a type that
+    // points at a function pointer.
+    internal unsafe static void* s_onExitBegin;
+    internal unsafe static void* s_onExitEnd;
+    internal static ulong s_exitListSize;
+    internal unsafe static void* __onexitbegin_app_domain;
+    internal unsafe static void* __onexitend_app_domain;
+    internal static ulong __exit_list_size_app_domain;
+
+    /// <summary>
+    /// Loads the module the first time any of its members is used, as a module initializer does.
+    /// </summary>
+    unsafe static Module1()
+    {
+        b.LanguageSupport languageSupport;
+        InitializeLanguageSupport(&languageSupport);
+        try
+        {
+            LoadCppModule(&languageSupport);
+        }
+        finally
+        {
+            ReleaseLanguageSupport(&languageSupport);
+        }
+    }
+
+    internal unsafe static object GetLockObject()
+    {
+        ValueType stored = GetStoredValue();
+        return stored != null ? ((GCHandle)stored).Target : null;
+    }
+
+    internal unsafe static void SetStoredValueCore(object value)
+    {
+        s_storedHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+    }
+
+    internal unsafe static void ClearLockObject()
+    {
+        if (s_storedHandle != null)
+        {
+            GCHandle.FromIntPtr(new IntPtr(s_storedHandle)).Free();
+            s_storedHandle = null;
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsDefaultDomain()
+    {
+        return AppDomain.CurrentDomain.IsDefaultAppDomain();
+    }
+
+    /// <summary>
+    /// True when no native DllMain started the native side, so this module starts it itself.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsNativeStartupOwner()
+    {
+        return __scrt_native_dllmain_reason == uint.MaxValue;
+    }
+
+    internal unsafe static void InitializeModuleCore(b.LanguageSupport* cleanupData)
+    {
+        InitializeDefaultAppDomain(cleanupData);
+        SetErrorMessage((ErrorMessageHandle*)cleanupData, "The C++ module failed to load during appdomain initialization.\n");
+        _initatexit_app_domain();
+        s_appDomainFlag = 1;
+        RegisterUnloadEvents(cleanupData);
+        s_initialized = true;
+    }
+
+    /// <summary>
+    /// Starts the native side once: its at-exit list, then the state that RunExitCallbacks undoes.
+    /// </summary>
+    internal unsafe static void InitializeDefaultDomainCore()
+    {
+        s_defaultDomainActive = IsDefaultDomain();
+        if (IsNativeStartupOwner() && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
+        {
+            __scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
+            _initatexit_m();
+            __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
+            s_nativeCrtInitialized = true;
+            s_nativeStartupActive = true;
+        }
+    }
+
+    internal unsafe static void FinishModuleUnload()
+    {
+        if (IsDefaultDomain())
+        {
+            RunExitCallbacks(null);
+        }
+    }
+
+    internal unsafe static void _exit_callback()
+    {
+        RunAtExitList(ref s_onExitBegin, ref s_onExitEnd, ref s_exitListSize);
+    }
+
+    internal unsafe static void _app_exit_callback()
+    {
+        RunAtExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain, ref __exit_list_size_app_domain);
+    }
+
+    /// <summary>
+    /// Runs the list's entries newest first, then frees it and gives back its lock reference.
+    /// </summary>
+    internal unsafe static void RunAtExitList(ref void* begin, ref void* end, ref ulong size)
+    {
+        if (size == 0)
+        {
+            return;
+        }
+        void** first = (void**)DecodePointer(begin);
+        void** last = (void**)DecodePointer(end);
+        while (last > first)
+        {
+            last--;
+            if (*last != null)
+            {
+                ((delegate*<void>)*last)();
+            }
+        }
+        Marshal.FreeHGlobal(new IntPtr(first));
+        begin = null;
+        end = null;
+        size = 0;
+        ReleaseLockDepth();
+    }
+
+    /// <summary>
+    /// Calls the destructor on each of count elements of the given size, last first.
+    /// </summary>
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal unsafe static void __ehvec_dtor(void* ptr, ulong size, ulong count, delegate*<void*, void> destructor)
+    {
+        byte* element = (byte*)ptr + size * count;
+        while (count > 0)
+        {
+            count--;
+            element -= size;
+            destructor(element);
+        }
+    }
 }

@@ -15,6 +15,69 @@ public partial class PvBuffer : IDisposable
         mThis = aThis;
     }
 
+    /// <summary>
+    /// Allocates a native buffer of its own, which FreeResources frees again.
+    /// </summary>
+    public unsafe PvBuffer()
+    {
+        mAllocated = true;
+        mThis = Module1.PvBufferConstruct((global::PvBuffer*)Module1.@new(24uL));
+        GC.KeepAlive(this);
+    }
+
+    ~PvBuffer()
+    {
+        Dispose(false);
+    }
+
+    /// <summary>
+    /// The image held by the buffer; the wrapper is new on each read but the image is the same.
+    /// </summary>
+    public unsafe PvImage Image
+    {
+        get
+        {
+            PvImage image = new PvImage(Module1.PvBufferGetImage(mThis));
+            GC.KeepAlive(this);
+            return image;
+        }
+    }
+
+    /// <summary>
+    /// The pixel memory, or null when nothing is allocated.
+    /// </summary>
+    public unsafe byte* DataPointer
+    {
+        get
+        {
+            byte* data = Module1.PvBufferGetDataPointer(mThis);
+            GC.KeepAlive(this);
+            return data;
+        }
+    }
+
+    /// <summary>
+    /// Frees the pixel memory; the image is then empty.
+    /// </summary>
+    public unsafe void Free()
+    {
+        Module1.PvBufferFree(mThis);
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// Frees the native buffer only when this wrapper allocated it, and only once.
+    /// </summary>
+    internal unsafe void FreeResources()
+    {
+        if (mAllocated && mThis != null)
+        {
+            Module1.DestroyBuffer(mThis);
+            Module1.delete(mThis, 24uL);
+            mThis = null;
+        }
+    }
+
     private void OnDispose()
     {
         FreeResources();

@@ -164,6 +164,28 @@ namespace SellaVo
             if (onCmdLinkWriteSafe != null) onCmdLinkWriteSafe(value0, value1, value2);
         }
 
+        public PvGenParameterArray Parameters => throw new NotImplementedException();
+
+        internal void FreeResources()
+        {
+            throw new NotImplementedException();
+        }
+
+        internal unsafe void OnEventLink(ushort aEventID, ushort aChannel, ulong aBlockID, ulong aTimestamp, byte* aData, uint aDataLength)
+        {
+            throw new NotImplementedException();
+        }
+
+        internal unsafe void OnCmdLinkReadLink(byte* aBuffer, long aAddress, long aLength)
+        {
+            throw new NotImplementedException();
+        }
+
+        internal unsafe void OnCmdLinkWriteLink(byte* aBuffer, long aAddress, long aLength)
+        {
+            throw new NotImplementedException();
+        }
+
         internal unsafe global::PvDevice* GetThis()
         {
             return mThis;

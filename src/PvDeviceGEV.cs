@@ -2,6 +2,11 @@ namespace SellaVo
 {
     public unsafe partial class PvDeviceGEV : PvDevice
     {
+        public void Connect(string aInfo)
+        {
+            throw new System.NotImplementedException();
+        }
+
         #region Destructors
 
         protected override void Dispose(bool aDisposing)

@@ -25,6 +25,18 @@ namespace SellaVo
             FreeResources();
         }
 
+        internal unsafe PvDeviceInfo(PvDeviceInfo_ThisPtr aThis)
+        {
+            mThis = aThis.ptr;
+        }
+
+        public string DisplayID => throw new NotImplementedException();
+
+        internal void FreeResources()
+        {
+            throw new NotImplementedException();
+        }
+
         internal unsafe global::PvDeviceInfo* GetThis()
         {
             return mThis;

@@ -2,6 +2,14 @@ namespace SellaVo
 {
     public unsafe class PvDeviceInfoBraverelProtocol : PvDeviceInfo
     {
+        #region Constructor
+
+        internal PvDeviceInfoBraverelProtocol(PvDeviceInfo_ThisPtr aThis) : base(aThis)
+        {
+        }
+
+        #endregion
+
         #region Destructors
 
         /// <summary>

@@ -2,6 +2,14 @@ namespace SellaVo
 {
     public unsafe class PvDeviceInfoGEV : PvDeviceInfo
     {
+        #region Constructor
+
+        internal PvDeviceInfoGEV(PvDeviceInfo_ThisPtr aThis) : base(aThis)
+        {
+        }
+
+        #endregion
+
         #region Destructors
 
         /// <summary>

@@ -26,6 +26,14 @@ namespace SellaVo
 
     public unsafe class PvDeviceInfoU3V : PvDeviceInfoUSB
     {
+        #region Constructor
+
+        internal PvDeviceInfoU3V(PvDeviceInfo_ThisPtr aThis) : base(aThis)
+        {
+        }
+
+        #endregion
+
         #region Destructors
 
         /// <summary>

@@ -87,6 +87,13 @@ namespace SellaVo
             }
         }
 
+        public long EntriesCount => throw new NotImplementedException();
+
+        public PvGenEnumEntry GetEntryByIndex(long aIndex)
+        {
+            throw new NotImplementedException();
+        }
+
         private void dtor()
         {
             FreeResources();

@@ -55,6 +55,18 @@ namespace SellaVo
             }
         }
 
+        public PvGenParameter Get(uint aIndex)
+        {
+            throw new NotImplementedException();
+        }
+
+        public uint Count => throw new NotImplementedException();
+
+        internal unsafe PvGenParameter GetParameterWrapper(global::PvGenParameter* aParameter)
+        {
+            throw new NotImplementedException();
+        }
+
         internal void InitMaps()
         {
             mParameterMap = new Dictionary<nint, PvGenParameter>();

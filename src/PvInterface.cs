@@ -19,6 +19,15 @@ namespace SellaVo
             mThis = aInterface;
         }
 
+        public string DisplayID => throw new NotImplementedException();
+
+        public uint DeviceCount => throw new NotImplementedException();
+
+        public PvDeviceInfo GetDeviceInfo(uint aIndex)
+        {
+            throw new NotImplementedException();
+        }
+
         private void dtor()
         {
         }

@@ -61,6 +61,22 @@ public partial struct PvResult
         return text;
     }
 
+    /// <summary>
+    /// Copies code, internal code, OS code and description from the native result.
+    /// </summary>
+    internal unsafe void SetInternal(global::PvResult* aResult)
+    {
+        mCode = (PvResultCode)Module1.PvResultGetCode(aResult);
+        mInternalCode = Module1.PvResultGetInternalCode(aResult);
+        mOSCode = Module1.PvResultGetOSCode(aResult);
+        mDescription = Marshal.PvStringToString(Module1.PvResultGetDescription(aResult));
+    }
+
+    /// <summary>
+    /// The name of the code, for example "NOT_FOUND".
+    /// </summary>
+    public string CodeString => mCode.ToString();
+
     public PvResultCode Code
     {
         get

@@ -16,6 +16,6 @@ internal struct PvSerialPortConfiguration
     unsafe public static void Apply(PvSerialPortConfiguration* _this)
     {
         // _this must point to a live native configuration.
-        NativeMethods.PvSerialPortConfiguration_Apply(_this);
+        Module1.PvSerialPortConfiguration_Apply(_this);
     }
 }

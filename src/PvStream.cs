@@ -24,6 +24,11 @@ namespace SellaVo
             FreeResources();
         }
 
+        internal void FreeResources()
+        {
+            throw new NotImplementedException();
+        }
+
         internal unsafe global::PvStream* GetThis()
         {
             return mThis;

@@ -12,6 +12,10 @@ namespace SellaVo
     /// </summary>
     public class PvUSBHostController : PvInterface
     {
+        unsafe internal PvUSBHostController(global::PvInterface* aInterface) : base(aInterface)
+        {
+        }
+
         [HandleProcessCorruptedStateExceptions]
         unsafe protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool aDisposing)
         {

@@ -42,6 +42,10 @@ namespace SellaVo
         /// </summary>
         private PvIPConfiguration[] mIPConfigurations;
 
+        unsafe internal PvNetworkAdapter(global::PvInterface* aInterface) : base(aInterface)
+        {
+        }
+
         private void OnDispose()
         {
         }

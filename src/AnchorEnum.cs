@@ -1,0 +1,10 @@
+namespace SellaVo
+{
+    /// <summary>
+    /// The part of the region of interest that a mouse press has caught.
+    /// </summary>
+    internal enum AnchorEnum
+    {
+        NONE = 0
+    }
+}

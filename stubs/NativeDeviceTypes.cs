@@ -1,0 +1,90 @@
+// Stand-in for the native C++ library: the layouts of its device and GenICam objects. Each keeps
+// a GCHandle to its managed state in its first 8 bytes.
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvDevice
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 104)]
+internal struct NativePvDeviceEventSink
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvDeviceInfo
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvInterface
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvGenParameterArray
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvGenParameter
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvGenParameterList
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvGenEnumEntry
+{
+	internal long mHandle;
+}
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct PvGenCategory
+{
+	internal long mHandle;
+}
+
+internal partial class Module1
+{
+	internal static unsafe NativePvDeviceEventSink* NativePvDeviceEventSinkConstruct(NativePvDeviceEventSink* aThis, SellaVo.OnLinkDisconnectedManaged aOnLinkDisconnected, SellaVo.OnLinkReconnectedManaged aOnLinkReconnected, SellaVo.OnEventManaged aOnEvent, SellaVo.OnEventGenICamManaged aOnEventGenICam, SellaVo.OnCmdLinkReadManaged aOnCmdLinkRead, SellaVo.OnCmdLinkWriteManaged aOnCmdLinkWrite)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	internal static unsafe uint PvGenParameterListGetSize(PvGenParameterList* aThis)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	internal static unsafe PvGenParameter* PvGenParameterListGetFirst(PvGenParameterList* aThis)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	internal static unsafe PvGenParameter* PvGenParameterListGetNext(PvGenParameterList* aThis)
+	{
+		throw new System.NotImplementedException();
+	}
+}
