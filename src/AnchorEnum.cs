@@ -5,6 +5,9 @@ namespace SellaVo
     /// </summary>
     internal enum AnchorEnum
     {
-        NONE = 0
+        NONE = 0,
+
+        /// <summary>The corner of a new region that follows the mouse, opposite the press.</summary>
+        CORNER
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -171,6 +173,66 @@ namespace SellaVo
 
 		private uint mROISeed;
 
+		/// <summary>Creates the display: its locks, buffers, native rectangles, scroll bars and timer, with their handlers joined.</summary>
+		public unsafe DisplayEngine ()
+		{
+			mTextOverlayMutex = new Mutex ();
+			mBufferGate = new Mutex ();
+			mViewPortMutex = new Mutex ();
+			mBuffer = new PvBuffer ();
+			mConverter = new PvBufferConverter ();
+			mDisplayPixel = PvPixelType.BGRa8;
+
+			mROIRect = NewRect ();
+			mClientRect = NewRect ();
+			mDestRect = NewRect ();
+			mSrcRect = NewRect ();
+			mLastSrcRect = NewRect ();
+			mDisplayRect = NewRect ();
+			mBottomRightRect = NewRect ();
+			mTextOverlayOffset = ( _Point* ) Module1.@new ( 8 );
+			*mTextOverlayOffset = new _Point ();
+			mCurrentPos = ( _Point* ) Module1.@new ( 8 );
+			*mCurrentPos = new _Point ();
+
+			mZoom = 1.0;
+			BackgroundColor = Color.Black;
+			mTextOverlay = "";
+			mEffectiveTextOverlay = "";
+			mTextOverlayColor = Color.White;
+			mTextOverlaySize = 12;
+			CreateFontDC ();
+
+			// Docked in reverse order of adding: the vertical bar takes the whole right edge.
+			mHScroll = new HScrollBar ();
+			mHScroll.Dock = DockStyle.Bottom;
+			mHScroll.ValueChanged += OnHScrollBarValueChanged;
+			mVScroll = new VScrollBar ();
+			mVScroll.Dock = DockStyle.Right;
+			mVScroll.ValueChanged += OnVScrollBarValueChanged;
+			Controls.Add ( mHScroll );
+			Controls.Add ( mVScroll );
+			// A fitted image must be laid out again whenever the control changes size.
+			ResizeRedraw = true;
+
+			mTimer = new System.Windows.Forms.Timer ();
+			mTimer.Interval = 100;
+			mTimer.Tick += OnTimedEvent;
+			GotFocus += OnGotFocus;
+			LostFocus += OnLostFocus;
+			MouseDown += OnMouseDown;
+			MouseMove += OnMouseMove;
+			MouseUp += OnMouseUp;
+		}
+
+		/// <summary>A zeroed native rectangle, of the size FreeResources frees.</summary>
+		private static unsafe _Rect* NewRect ()
+		{
+			_Rect* lRect = ( _Rect* ) Module1.@new ( 16 );
+			*lRect = new _Rect ();
+			return lRect;
+		}
+
 		/// <summary>Resets this DisplayEngine object to its default values and end threads.</summary>
 		internal void FreeResources ()
 		{
@@ -184,7 +246,7 @@ namespace SellaVo
 					mTextOverlayFontHandle = 0;
 				}
 
-				// Each rectangle block is released with a size of 16 and the point block with 8;
+				// Each rectangle block is released with a size of 16 and the point blocks with 8;
 				// the fields are set to null right after so a second call frees nothing twice.
 				Module1.delete (mROIRect, 16);
 				mROIRect = null;
@@ -202,6 +264,9 @@ namespace SellaVo
 				mBottomRightRect = null;
 				Module1.delete (mTextOverlayOffset, 8);
 				mTextOverlayOffset = null;
+				Module1.delete (mCurrentPos, 8);
+				mCurrentPos = null;
+				mTimer.Dispose ();
 			}
 		}
 
@@ -509,6 +574,63 @@ namespace SellaVo
 		{
 		}
 
+		/// <summary>
+		/// Lays the image out for the display type (zoom, scroll ranges and positions, source and
+		/// destination rectangles), fills what the image does not cover, then draws it.
+		/// </summary>
+		protected override void OnPaint ( PaintEventArgs aArgs )
+		{
+			mViewPortMutex.WaitOne ();
+			unsafe
+			{
+				// The image is shown from the top left of the area the scroll bars leave.
+				int lDisplayWidth = Math.Max ( 1, ClientRectangle.Width - mVScroll.Width );
+				int lDisplayHeight = Math.Max ( 1, ClientRectangle.Height - mHScroll.Height );
+
+				// ZOOMED keeps the factor ZoomOut left.
+				if ( mDisplayType == DisplayType.FIT && mBufferWidth > 0 )
+				{
+					mZoom = Math.Min ( ( double ) lDisplayWidth / mBufferWidth, ( double ) lDisplayHeight / mBufferHeight );
+				}
+				else if ( mDisplayType == DisplayType.FULL_RES )
+				{
+					mZoom = 1.0;
+				}
+				int lZoomedWidth = ( int )( mBufferWidth * mZoom );
+				int lZoomedHeight = ( int )( mBufferHeight * mZoom );
+
+				// A range is how far the zoomed image reaches past the display; the positions keep
+				// their ratios. Setting a bar runs its handler, which may change the ratio on the way.
+				mHScrollRange = Math.Max ( 0, lZoomedWidth - lDisplayWidth );
+				mVScrollRange = Math.Max ( 0, lZoomedHeight - lDisplayHeight );
+				int lHScrollPos = ( int ) Math.Round ( mHRatio * mHScrollRange );
+				int lVScrollPos = ( int ) Math.Round ( mVRatio * mVScrollRange );
+				mHScroll.LargeChange = lDisplayWidth;
+				mHScroll.Maximum = mHScrollRange + lDisplayWidth - 1;
+				mHScroll.Value = lHScrollPos;
+				mHScrollPos = lHScrollPos;
+				mVScroll.LargeChange = lDisplayHeight;
+				mVScroll.Maximum = mVScrollRange + lDisplayHeight - 1;
+				mVScroll.Value = lVScrollPos;
+				mVScrollPos = lVScrollPos;
+
+				mDestRect->right = Math.Min ( lZoomedWidth, lDisplayWidth );
+				mDestRect->bottom = Math.Min ( lZoomedHeight, lDisplayHeight );
+				mSrcRect->left = ( int )( mHScrollPos / mZoom );
+				mSrcRect->top = ( int )( mVScrollPos / mZoom );
+				mSrcRect->right = mSrcRect->left + ( int )( mDestRect->right / mZoom );
+				mSrcRect->bottom = mSrcRect->top + ( int )( mDestRect->bottom / mZoom );
+				mUpdateZoomAndScroll = false;
+
+				// Uncovered: the strip right of the image, then the strip below it.
+				aArgs.Graphics.FillRectangle ( mBackgroundBrush, mDestRect->right, 0, lDisplayWidth - mDestRect->right, lDisplayHeight );
+				aArgs.Graphics.FillRectangle ( mBackgroundBrush, 0, mDestRect->bottom, mDestRect->right, lDisplayHeight - mDestRect->bottom );
+				DrawStrechDIBits ( ( HDC__* ) aArgs.Graphics.GetHdc ().ToPointer () );
+				aArgs.Graphics.ReleaseHdc ();
+			}
+			mViewPortMutex.ReleaseMutex ();
+		}
+
 		/// <summary>Copies the data buffer to the internal buffer.</summary>
 		internal void CopyToInternalBuffer( PvBuffer aBuffer )
 		{
@@ -598,6 +720,53 @@ namespace SellaVo
 			}
 		}
 
+		/// <summary>Maps a point of the control to the image pixel shown there; false when the point is off the image.</summary>
+		unsafe private bool ToImage ( int aX, int aY, out Point aPixel )
+		{
+			aPixel = new Point ( ( int )( ( aX + mHScrollPos ) / mZoom ), ( int )( ( aY + mVScrollPos ) / mZoom ) );
+			return ( aX >= 0 ) && ( aY >= 0 ) && ( aX < mDestRect->right ) && ( aY < mDestRect->bottom );
+		}
+
+		/// <summary>After CreateROI, a press over the image starts the new ROI there.</summary>
+		internal unsafe void OnMouseDown ( Object aSender, MouseEventArgs aArgs )
+		{
+			Point lPixel;
+			if ( mCreatingROI && ToImage ( aArgs.X, aArgs.Y, out lPixel ) )
+			{
+				mCreatingROI = false;
+				mCurrentPos->x = lPixel.X;
+				mCurrentPos->y = lPixel.Y;
+				mCapturedAnchor = AnchorEnum.CORNER;
+				this.Capture = true;
+			}
+		}
+
+		/// <summary>Reports the pixel under the mouse and, while a new ROI is dragged, its rectangle in image pixels.</summary>
+		internal unsafe void OnMouseMove ( Object aSender, MouseEventArgs aArgs )
+		{
+			Point lPixel;
+			if ( ToImage ( aArgs.X, aArgs.Y, out lPixel ) && MouseOverPixel != null )
+			{
+				MouseOverPixel ( lPixel.X, lPixel.Y );
+			}
+			if ( mCapturedAnchor == AnchorEnum.CORNER )
+			{
+				// The ROI spans the press and the mouse, kept inside the image.
+				DrawROI ( null, true );
+				int lX = Math.Max ( 0, Math.Min ( lPixel.X, mBufferWidth ) );
+				int lY = Math.Max ( 0, Math.Min ( lPixel.Y, mBufferHeight ) );
+				mROIRect->left = Math.Min ( mCurrentPos->x, lX );
+				mROIRect->top = Math.Min ( mCurrentPos->y, lY );
+				mROIRect->right = Math.Max ( mCurrentPos->x, lX );
+				mROIRect->bottom = Math.Max ( mCurrentPos->y, lY );
+				InvalidateROI ();
+				if ( ROIChanged != null )
+				{
+					ROIChanged ( Rectangle.FromLTRB ( mROIRect->left, mROIRect->top, mROIRect->right, mROIRect->bottom ) );
+				}
+			}
+		}
+
 		/// <summary>
 		/// Called every time a mTimer expires.
 		/// </summary>
@@ -623,24 +792,119 @@ namespace SellaVo
 			GC.KeepAlive( this );
 		}
 
+		/// <summary>
+		/// Draws the internal buffer from the source to the destination rectangle, then the text
+		/// overlay, then the ROI. A null DC draws on this control's own surface.
+		/// </summary>
 		unsafe internal void DrawStrechDIBits ( HDC__* aDC )
 		{
-			throw new NotImplementedException ();
+			// Until the paint handler has laid out a new image size, the rectangles fit the old one.
+			if ( mUpdateZoomAndScroll )
+			{
+				return;
+			}
+			Graphics lControlGraphics = null;
+			if ( aDC == null )
+			{
+				lControlGraphics = this.CreateGraphics ();
+				aDC = ( HDC__* ) lControlGraphics.GetHdc ().ToPointer ();
+			}
+
+			mBufferGate.WaitOne ();
+			PvImage lImage = mBuffer.Image;
+			if ( lImage.DataPointer != null )
+			{
+				// BGRa8 is laid out as 32 bits a pixel, blue in the lowest byte.
+				Bitmap lBitmap = new Bitmap ( ( int ) lImage.Width, ( int ) lImage.Height, ( int ) lImage.Width * 4, PixelFormat.Format32bppRgb, new IntPtr ( lImage.DataPointer ) );
+				Graphics lGraphics = Graphics.FromHdc ( new IntPtr ( aDC ) );
+				lGraphics.DrawImage ( lBitmap,
+					Rectangle.FromLTRB ( mDestRect->left, mDestRect->top, mDestRect->right, mDestRect->bottom ),
+					Rectangle.FromLTRB ( mSrcRect->left, mSrcRect->top, mSrcRect->right, mSrcRect->bottom ),
+					GraphicsUnit.Pixel );
+				lGraphics.Dispose ();
+				lBitmap.Dispose ();
+			}
+			mBufferGate.ReleaseMutex ();
+
+			mTextOverlayMutex.WaitOne ();
+			string lText = mEffectiveTextOverlay;
+			mTextOverlayMutex.ReleaseMutex ();
+			if ( !string.IsNullOrEmpty ( lText ) )
+			{
+				tagRECT lRect;
+				lRect.left = mDestRect->left + mTextOverlayOffset->x;
+				lRect.top = mDestRect->top + mTextOverlayOffset->y;
+				lRect.right = mDestRect->right;
+				lRect.bottom = mDestRect->bottom;
+				Module1.SelectObject ( aDC, mTextOverlayFontHandle );
+				Module1.SetTextColor ( aDC, ( uint ) ColorTranslator.ToWin32 ( mTextOverlayColor ) );
+				fixed ( char* lChars = lText )
+				{
+					// 0x100: DT_NOCLIP
+					Module1.DrawText ( aDC, lChars, lText.Length, &lRect, 0x100 );
+				}
+			}
+
+			DrawROI ( aDC, false );
+
+			if ( lControlGraphics != null )
+			{
+				lControlGraphics.ReleaseHdc ();
+				lControlGraphics.Dispose ();
+			}
+			GC.KeepAlive( this );
 		}
 
+		/// <summary>Makes the overlay font of mTextOverlaySize points; size 0 keeps the font there is.</summary>
 		internal void CreateFontDC ()
 		{
-			throw new NotImplementedException ();
+			if ( mTextOverlaySize != 0 )
+			{
+				if ( mTextOverlayFontHandle != 0 )
+				{
+					Module1.DeleteObject ( mTextOverlayFontHandle );
+				}
+				// A negative height is the character height in pixels: 96 pixels an inch, 72 points.
+				mTextOverlayFontHandle = Module1.CreateFontW ( -mTextOverlaySize * 96 / 72 );
+			}
 		}
 
-		internal void ClearROI ()
+		/// <summary>Takes the ROI off the screen and empties it.</summary>
+		internal unsafe void ClearROI ()
 		{
-			throw new NotImplementedException ();
+			DrawROI ( null, true );
+			*mROIRect = new _Rect ();
 		}
 
+		/// <summary>
+		/// Draws the ROI's outline where the image shows it: dashes over a solid line, the dashes
+		/// placed by mROISeed so that each timer tick moves them. aErase takes the outline off the
+		/// screen instead: its area is repainted from the image.
+		/// </summary>
 		unsafe internal void DrawROI ( HDC__* aDC, bool aErase )
 		{
-			throw new NotImplementedException ();
+			if ( ( mROIRect->right <= mROIRect->left ) || ( mROIRect->bottom <= mROIRect->top ) )
+			{
+				return;
+			}
+			Rectangle lOutline = Rectangle.FromLTRB (
+				( int )( mROIRect->left * mZoom ) - mHScrollPos, ( int )( mROIRect->top * mZoom ) - mVScrollPos,
+				( int )( mROIRect->right * mZoom ) - mHScrollPos, ( int )( mROIRect->bottom * mZoom ) - mVScrollPos );
+			if ( aErase )
+			{
+				Invalidate ( Rectangle.Inflate ( lOutline, 1, 1 ) );
+				return;
+			}
+
+			Graphics lGraphics = Graphics.FromHdc ( new IntPtr ( aDC ) );
+			Pen lPen = new Pen ( Color.White );
+			lPen.DashStyle = DashStyle.Dash;
+			// A dash and its gap are 4 pen widths long.
+			lPen.DashOffset = mROISeed % 4;
+			lGraphics.DrawRectangle ( Pens.Black, lOutline );
+			lGraphics.DrawRectangle ( lPen, lOutline );
+			lPen.Dispose ();
+			lGraphics.Dispose ();
 		}
 
 		/// <summary>Disposes the DisplayEngine object and frees all internal resources.</summary>
