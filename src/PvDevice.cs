@@ -166,24 +166,74 @@ namespace SellaVo
 
         public PvGenParameterArray Parameters => throw new NotImplementedException();
 
-        internal void FreeResources()
+        /// <summary>
+        /// Disconnects and frees the native device, then the sink; a second call finds both gone.
+        /// </summary>
+        internal unsafe void FreeResources()
         {
-            throw new NotImplementedException();
+            if (mThis != null)
+            {
+                Module1.PvDeviceDisconnect(mThis);
+                Module1.DestroyDevice(mThis);
+                Module1.delete(mThis, 24UL);
+                mThis = null;
+            }
+
+            if (mSink != null)
+            {
+                Module1.DestroyNativePvDeviceEventSink(mSink);
+                Module1.delete(mSink, 104UL);
+                mSink = null;
+            }
         }
 
+        /// <summary>
+        /// Makes the native device of the given type on first use and hands it the sink, then
+        /// connects it to the device that aInfo names.
+        /// </summary>
+        internal unsafe void Connect(PvDeviceType aType, string aInfo)
+        {
+            if (mThis == null)
+            {
+                mThis = Module1.PvDeviceConstruct((global::PvDevice*)Module1.@new(24UL), aType);
+                Module1.PvDeviceRegisterEventSink(mThis, mSink);
+            }
+
+            global::PvResult result;
+            PvString info;
+            fixed (char* chars = aInfo) Module1.PvStringConstruct(&info, chars);
+            var ret = new PvResult(Module1.PvDeviceConnect(mThis, &result, &info));
+            PvString.DestroyString(&info);
+            GC.KeepAlive(this);
+            if (ret.Code != PvResultCode.OK) throw new PvException(ret);
+        }
+
+        /// <summary>
+        /// The Safe events get copies, which stay valid after the native buffer is gone.
+        /// </summary>
         internal unsafe void OnEventLink(ushort aEventID, ushort aChannel, ulong aBlockID, ulong aTimestamp, byte* aData, uint aDataLength)
         {
-            throw new NotImplementedException();
+            raise_OnEvent(this, aEventID, aChannel, aBlockID, aTimestamp, aData, aDataLength);
+            raise_OnEventSafe(this, aEventID, aChannel, aBlockID, aTimestamp, ToArray(aData, aDataLength));
         }
 
         internal unsafe void OnCmdLinkReadLink(byte* aBuffer, long aAddress, long aLength)
         {
-            throw new NotImplementedException();
+            raise_OnCmdLinkRead(this, aBuffer, aAddress, aLength);
+            raise_OnCmdLinkReadSafe(this, ToArray(aBuffer, aLength), aAddress);
         }
 
         internal unsafe void OnCmdLinkWriteLink(byte* aBuffer, long aAddress, long aLength)
         {
-            throw new NotImplementedException();
+            raise_OnCmdLinkWrite(this, aBuffer, aAddress, aLength);
+            raise_OnCmdLinkWriteSafe(this, ToArray(aBuffer, aLength), aAddress);
+        }
+
+        private static unsafe byte[] ToArray(byte* aData, long aLength)
+        {
+            var data = new byte[aLength];
+            for (long i = 0; i < aLength; i++) data[i] = aData[i];
+            return data;
         }
 
         internal unsafe global::PvDevice* GetThis()

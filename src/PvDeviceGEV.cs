@@ -4,7 +4,7 @@ namespace SellaVo
     {
         public void Connect(string aInfo)
         {
-            throw new System.NotImplementedException();
+            Connect(PvDeviceType.DeviceGEV, aInfo);
         }
 
         #region Destructors

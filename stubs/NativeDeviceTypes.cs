@@ -3,18 +3,17 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
+/// <summary>
+/// Native device: the stand-in camera it is connected to (a GCHandle, null target when none), its
+/// type (numbered as SellaVo.PvDeviceType) and the event sink it reports to.
+/// </summary>
 [NativeCppClass]
-[StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct PvDevice
+[StructLayout(LayoutKind.Sequential, Size = 24)]
+internal unsafe struct PvDevice
 {
-	internal long mHandle;
-}
-
-[NativeCppClass]
-[StructLayout(LayoutKind.Sequential, Size = 104)]
-internal struct NativePvDeviceEventSink
-{
-	internal long mHandle;
+	internal HandleSlot mCamera;
+	internal int mType;
+	internal NativePvDeviceEventSink* mSink;
 }
 
 [NativeCppClass]
@@ -68,11 +67,6 @@ internal struct PvGenCategory
 
 internal partial class Module1
 {
-	internal static unsafe NativePvDeviceEventSink* NativePvDeviceEventSinkConstruct(NativePvDeviceEventSink* aThis, SellaVo.OnLinkDisconnectedManaged aOnLinkDisconnected, SellaVo.OnLinkReconnectedManaged aOnLinkReconnected, SellaVo.OnEventManaged aOnEvent, SellaVo.OnEventGenICamManaged aOnEventGenICam, SellaVo.OnCmdLinkReadManaged aOnCmdLinkRead, SellaVo.OnCmdLinkWriteManaged aOnCmdLinkWrite)
-	{
-		throw new System.NotImplementedException();
-	}
-
 	internal static unsafe uint PvGenParameterListGetSize(PvGenParameterList* aThis)
 	{
 		throw new System.NotImplementedException();
