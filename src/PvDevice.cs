@@ -164,18 +164,36 @@ namespace SellaVo
             if (onCmdLinkWriteSafe != null) onCmdLinkWriteSafe(value0, value1, value2);
         }
 
-        public PvGenParameterArray Parameters => throw new NotImplementedException();
+        /// <summary>
+        /// The native device's parameters: the same array, and so the same wrappers, on each read.
+        /// </summary>
+        public unsafe PvGenParameterArray Parameters
+        {
+            get
+            {
+                if (mParameters == null) mParameters = new PvGenParameterArray(Module1.PvDeviceGetParameters(mThis));
+                GC.KeepAlive(this);
+                return mParameters;
+            }
+        }
 
         /// <summary>
-        /// Disconnects and frees the native device, then the sink; a second call finds both gone.
+        /// Releases the parameters, disconnects and frees the native device, then the sink; a
+        /// second call finds them all gone.
         /// </summary>
         internal unsafe void FreeResources()
         {
+            if (mParameters != null)
+            {
+                mParameters.Dispose();
+                mParameters = null;
+            }
+
             if (mThis != null)
             {
                 Module1.PvDeviceDisconnect(mThis);
                 Module1.DestroyDevice(mThis);
-                Module1.delete(mThis, 24UL);
+                Module1.delete(mThis, 40UL);
                 mThis = null;
             }
 
@@ -195,7 +213,7 @@ namespace SellaVo
         {
             if (mThis == null)
             {
-                mThis = Module1.PvDeviceConstruct((global::PvDevice*)Module1.@new(24UL), aType);
+                mThis = Module1.PvDeviceConstruct((global::PvDevice*)Module1.@new(40UL), aType);
                 Module1.PvDeviceRegisterEventSink(mThis, mSink);
             }
 

@@ -30,11 +30,22 @@ namespace SellaVo
             mThis = aThis.ptr;
         }
 
-        public string DisplayID => throw new NotImplementedException();
-
-        internal void FreeResources()
+        public unsafe string DisplayID
         {
-            throw new NotImplementedException();
+            get
+            {
+                var displayID = Marshal.PvStringToString(Module1.PvDeviceInfoGetDisplayID(mThis));
+                GC.KeepAlive(this);
+                return displayID;
+            }
+        }
+
+        /// <summary>
+        /// The native information belongs to whoever listed it, so this only lets go of it.
+        /// </summary>
+        internal unsafe void FreeResources()
+        {
+            mThis = null;
         }
 
         internal unsafe global::PvDeviceInfo* GetThis()

@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenBoolean : PvGenParameter
     {
+        internal PvGenBoolean()
+        {
+        }
+
         private void dtor()
         {
         }

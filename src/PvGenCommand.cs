@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenCommand : PvGenParameter
     {
+        internal PvGenCommand()
+        {
+        }
+
         private void dtor()
         {
         }

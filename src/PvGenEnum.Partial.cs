@@ -87,11 +87,40 @@ namespace SellaVo
             }
         }
 
-        public long EntriesCount => throw new NotImplementedException();
-
-        public PvGenEnumEntry GetEntryByIndex(long aIndex)
+        internal PvGenEnum()
         {
-            throw new NotImplementedException();
+            mEEMap = new Dictionary<nint, PvGenEnumEntry>();
+        }
+
+        public unsafe long EntriesCount
+        {
+            get
+            {
+                var count = Module1.PvGenEnumGetEntriesCount(GetThis());
+                GC.KeepAlive(this);
+                return count;
+            }
+        }
+
+        /// <summary>
+        /// The entry's wrapper is made on first use and kept, so later calls give back the same
+        /// object. An index with no entry throws PvException.
+        /// </summary>
+        public unsafe PvGenEnumEntry GetEntryByIndex(long aIndex)
+        {
+            global::PvResult result;
+            global::PvGenEnumEntry* entry;
+            var ret = new PvResult(Module1.PvGenEnumGetEntryByIndex(GetThis(), &result, aIndex, &entry));
+            GC.KeepAlive(this);
+            if (ret.Code != PvResultCode.OK) throw new PvException(ret);
+
+            if (!mEEMap.TryGetValue((nint)entry, out var wrapper))
+            {
+                wrapper = new PvGenEnumEntry(entry);
+                mEEMap.Add((nint)entry, wrapper);
+            }
+
+            return wrapper;
         }
 
         private void dtor()

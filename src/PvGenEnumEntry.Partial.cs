@@ -6,6 +6,11 @@ namespace SellaVo
     {
         private unsafe global::PvGenEnumEntry* mThis;
 
+        internal unsafe PvGenEnumEntry(global::PvGenEnumEntry* aThis)
+        {
+            mThis = aThis;
+        }
+
         private void dtor()
         {
         }

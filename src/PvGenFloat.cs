@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenFloat : PvGenParameter
     {
+        internal PvGenFloat()
+        {
+        }
+
         private void dtor()
         {
         }

@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenInteger : PvGenParameter
     {
+        internal PvGenInteger()
+        {
+        }
+
         private void dtor()
         {
         }

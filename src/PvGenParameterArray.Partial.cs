@@ -55,16 +55,51 @@ namespace SellaVo
             }
         }
 
-        public PvGenParameter Get(uint aIndex)
+        /// <summary>
+        /// The wrapper of the parameter at aIndex, or null past the end.
+        /// </summary>
+        public unsafe PvGenParameter Get(uint aIndex)
         {
-            throw new NotImplementedException();
+            var parameter = GetParameterWrapper(Module1.PvGenParameterArrayGet(mThis, aIndex));
+            GC.KeepAlive(this);
+            return parameter;
         }
 
-        public uint Count => throw new NotImplementedException();
+        public unsafe uint Count
+        {
+            get
+            {
+                var count = Module1.PvGenParameterArrayGetCount(mThis);
+                GC.KeepAlive(this);
+                return count;
+            }
+        }
 
+        /// <summary>
+        /// The first call for a native parameter makes the wrapper of its type and keeps it, so later
+        /// calls give back the same object. A null parameter, or one of no known type, has none.
+        /// </summary>
         internal unsafe PvGenParameter GetParameterWrapper(global::PvGenParameter* aParameter)
         {
-            throw new NotImplementedException();
+            if (aParameter == null) return null;
+
+            if (mParameterMap.TryGetValue((nint)aParameter, out var wrapper)) return wrapper;
+
+            switch ((PvGenType)Module1.PvGenParameterGetType(aParameter))
+            {
+                case PvGenType.Integer: wrapper = new PvGenInteger(); break;
+                case PvGenType.Enum: wrapper = new PvGenEnum(); break;
+                case PvGenType.Boolean: wrapper = new PvGenBoolean(); break;
+                case PvGenType.String: wrapper = new PvGenString(); break;
+                case PvGenType.Command: wrapper = new PvGenCommand(); break;
+                case PvGenType.Float: wrapper = new PvGenFloat(); break;
+                case PvGenType.Register: wrapper = new PvGenRegister(); break;
+                default: return null;
+            }
+
+            wrapper.SetThis(aParameter);
+            mParameterMap.Add((nint)aParameter, wrapper);
+            return wrapper;
         }
 
         internal void InitMaps()

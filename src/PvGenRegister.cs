@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenRegister : PvGenParameter
     {
+        internal PvGenRegister()
+        {
+        }
+
         private void dtor()
         {
         }

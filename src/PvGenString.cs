@@ -2,6 +2,10 @@ namespace SellaVo
 {
     public class PvGenString : PvGenParameter
     {
+        internal PvGenString()
+        {
+        }
+
         private void dtor()
         {
         }

@@ -19,13 +19,40 @@ namespace SellaVo
             mThis = aInterface;
         }
 
-        public string DisplayID => throw new NotImplementedException();
-
-        public uint DeviceCount => throw new NotImplementedException();
-
-        public PvDeviceInfo GetDeviceInfo(uint aIndex)
+        public unsafe string DisplayID
         {
-            throw new NotImplementedException();
+            get
+            {
+                var displayID = Marshal.PvStringToString(Module1.PvInterfaceGetDisplayID(mThis));
+                GC.KeepAlive(this);
+                return displayID;
+            }
+        }
+
+        public unsafe uint DeviceCount
+        {
+            get
+            {
+                var count = Module1.PvInterfaceGetDeviceCount(mThis);
+                GC.KeepAlive(this);
+                return count;
+            }
+        }
+
+        /// <summary>
+        /// A new wrapper of the type the native information says, over the interface's own
+        /// information; null past the end.
+        /// </summary>
+        public unsafe PvDeviceInfo GetDeviceInfo(uint aIndex)
+        {
+            var info = Module1.PvInterfaceGetDeviceInfo(mThis, aIndex);
+            GC.KeepAlive(this);
+            if (info == null) return null;
+
+            if ((PvDeviceInfoType)Module1.PvDeviceInfoGetType(info) == PvDeviceInfoType.GEV)
+                return new PvDeviceInfoGEV(new PvDeviceInfo_ThisPtr(info));
+
+            return new PvDeviceInfoU3V(new PvDeviceInfo_ThisPtr(info));
         }
 
         private void dtor()

@@ -24,9 +24,31 @@ namespace SellaVo
             FreeResources();
         }
 
-        internal void FreeResources()
+        /// <summary>
+        /// Releases the parameters, the buffer map and the native stream; a second call finds them
+        /// all gone.
+        /// </summary>
+        internal unsafe void FreeResources()
         {
-            throw new NotImplementedException();
+            if (mParameters != null)
+            {
+                mParameters.Dispose();
+                mParameters = null;
+            }
+
+            if (mWrappersMap != null)
+            {
+                if (mWrappersMap is IDisposable disposable) disposable.Dispose();
+
+                mWrappersMap = null;
+            }
+
+            if (mThis != null)
+            {
+                Module1.DestroyStream(mThis);
+                Module1.delete(mThis, 8UL);
+                mThis = null;
+            }
         }
 
         internal unsafe global::PvStream* GetThis()

@@ -1,6 +1,7 @@
 // Stand-in for the device half of the native library: a GigE Vision or USB3 Vision device that
-// connects to a stand-in camera of StandInCameras.cs by its address and reports what happens on
-// the link to its event sink.
+// connects to a stand-in camera of StandInCameras.cs by its address, exposes the camera's features
+// as its GenICam parameters and reports what happens on the link to its event sink; the device
+// information and interfaces that list the cameras; the stream's destructor.
 using System;
 using SellaVo;
 
@@ -11,6 +12,8 @@ internal partial class Module1
         AllocHandleSlot(&aThis->mCamera);
         aThis->mType = (int)aType;
         aThis->mSink = null;
+        aThis->mParameters.mCount = 0u;
+        aThis->mParameters.mItems = null;
         return aThis;
     }
 
@@ -38,6 +41,7 @@ internal partial class Module1
         PvDeviceDisconnect(aThis);
         SetHandleSlot(&aThis->mCamera, camera);
         camera.mDevices.Add((IntPtr)aThis);
+        aThis->mParameters = camera.mFeatures;
         return PvResultConstruct(aResult, PvResultCode.OK);
     }
 
@@ -45,6 +49,11 @@ internal partial class Module1
     {
         ((StandInCamera)GetHandleSlot(&aThis->mCamera))?.mDevices.Remove((IntPtr)aThis);
         SetHandleSlot(&aThis->mCamera, null);
+    }
+
+    internal static unsafe global::PvGenParameterArray* PvDeviceGetParameters(global::PvDevice* aThis)
+    {
+        return &aThis->mParameters;
     }
 
     internal static unsafe void PvDeviceLinkLost(global::PvDevice* aThis)
@@ -72,11 +81,111 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// An event from the camera: the sink gets it raw, then as GenICam parameters.
+    /// An event from the camera: the sink gets it raw, then as GenICam parameters: the list of the
+    /// parameters that this event's id carries, or no list when it carries none.
     /// </summary>
     internal static unsafe void PvDeviceEventReceived(global::PvDevice* aThis, ushort aEventID, ushort aChannel, ulong aBlockID, ulong aTimestamp, byte* aData, uint aDataLength)
     {
         NativePvDeviceEventSinkOnEvent(aThis->mSink, aEventID, aChannel, aBlockID, aTimestamp, aData, aDataLength);
-        NativePvDeviceEventSinkOnEventGenICam(aThis->mSink, aEventID, aChannel, aBlockID, aTimestamp, null);
+        global::PvGenParameter** items = stackalloc global::PvGenParameter*[(int)aThis->mParameters.mCount];
+        PvGenParameterList list = new PvGenParameterList { mItems = items };
+        for (uint i = 0u; i < aThis->mParameters.mCount; i++)
+        {
+            if (aThis->mParameters.mItems[i].mEventID == aEventID)
+            {
+                items[list.mSize++] = &aThis->mParameters.mItems[i];
+            }
+        }
+        NativePvDeviceEventSinkOnEventGenICam(aThis->mSink, aEventID, aChannel, aBlockID, aTimestamp, list.mSize == 0u ? null : &list);
+    }
+
+    internal static unsafe uint PvGenParameterArrayGetCount(global::PvGenParameterArray* aThis)
+    {
+        return aThis->mCount;
+    }
+
+    /// <summary>
+    /// The parameter at aIndex, or null past the end.
+    /// </summary>
+    internal static unsafe global::PvGenParameter* PvGenParameterArrayGet(global::PvGenParameterArray* aThis, uint aIndex)
+    {
+        return aIndex < aThis->mCount ? &aThis->mItems[aIndex] : null;
+    }
+
+    internal static unsafe int PvGenParameterGetType(global::PvGenParameter* aThis)
+    {
+        return aThis->mType;
+    }
+
+    internal static unsafe long PvGenEnumGetEntriesCount(global::PvGenParameter* aThis)
+    {
+        return aThis->mEntriesCount;
+    }
+
+    /// <summary>
+    /// INVALID_PARAMETER for an index that has no entry.
+    /// </summary>
+    internal static unsafe global::PvResult* PvGenEnumGetEntryByIndex(global::PvGenParameter* aThis, global::PvResult* aResult, long aIndex, global::PvGenEnumEntry** aEntry)
+    {
+        if (aIndex < 0L || aIndex >= aThis->mEntriesCount)
+        {
+            return PvResultConstruct(aResult, PvResultCode.INVALID_PARAMETER);
+        }
+        *aEntry = &aThis->mEntries[aIndex];
+        return PvResultConstruct(aResult, PvResultCode.OK);
+    }
+
+    internal static unsafe uint PvGenParameterListGetSize(PvGenParameterList* aThis)
+    {
+        return aThis->mSize;
+    }
+
+    internal static unsafe global::PvGenParameter* PvGenParameterListGetFirst(PvGenParameterList* aThis)
+    {
+        aThis->mNext = 0u;
+        return PvGenParameterListGetNext(aThis);
+    }
+
+    /// <summary>
+    /// The next parameter, or null past the end.
+    /// </summary>
+    internal static unsafe global::PvGenParameter* PvGenParameterListGetNext(PvGenParameterList* aThis)
+    {
+        return aThis->mNext < aThis->mSize ? aThis->mItems[aThis->mNext++] : null;
+    }
+
+    internal static unsafe int PvDeviceInfoGetType(global::PvDeviceInfo* aThis)
+    {
+        return aThis->mType;
+    }
+
+    internal static unsafe PvString* PvDeviceInfoGetDisplayID(global::PvDeviceInfo* aThis)
+    {
+        return &aThis->mDisplayID;
+    }
+
+    internal static unsafe PvString* PvInterfaceGetDisplayID(global::PvInterface* aThis)
+    {
+        return &aThis->mDisplayID;
+    }
+
+    internal static unsafe uint PvInterfaceGetDeviceCount(global::PvInterface* aThis)
+    {
+        return aThis->mDeviceCount;
+    }
+
+    /// <summary>
+    /// The information of the device at aIndex, or null past the end.
+    /// </summary>
+    internal static unsafe global::PvDeviceInfo* PvInterfaceGetDeviceInfo(global::PvInterface* aThis, uint aIndex)
+    {
+        return aIndex < aThis->mDeviceCount ? &aThis->mDeviceInfos[aIndex] : null;
+    }
+
+    /// <summary>
+    /// A native stream holds nothing here.
+    /// </summary>
+    internal static unsafe void DestroyStream(global::PvStream* aThis)
+    {
     }
 }
