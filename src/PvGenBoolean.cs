@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenBoolean : PvGenParameter
     {
-        internal PvGenBoolean()
-        {
-        }
-
         private void dtor()
         {
         }

@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenCommand : PvGenParameter
     {
-        internal PvGenCommand()
-        {
-        }
-
         private void dtor()
         {
         }

@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenFloat : PvGenParameter
     {
-        internal PvGenFloat()
-        {
-        }
-
         private void dtor()
         {
         }

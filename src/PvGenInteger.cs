@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenInteger : PvGenParameter
     {
-        internal PvGenInteger()
-        {
-        }
-
         private void dtor()
         {
         }

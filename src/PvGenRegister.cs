@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenRegister : PvGenParameter
     {
-        internal PvGenRegister()
-        {
-        }
-
         private void dtor()
         {
         }

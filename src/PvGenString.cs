@@ -2,10 +2,6 @@ namespace SellaVo
 {
     public class PvGenString : PvGenParameter
     {
-        internal PvGenString()
-        {
-        }
-
         private void dtor()
         {
         }

@@ -20,7 +20,7 @@ internal class StandInCamera
     /// <summary>
     /// The file's place is found from the assembly's own, not from a shadow copy of it.
     /// </summary>
-    internal static readonly string FilePath = Path.Combine(Path.GetDirectoryName(new Uri(typeof(StandInCamera).Assembly.CodeBase).LocalPath), "stubs", "StandInDevices.xml");
+    internal static readonly string FilePath = Path.Combine(Path.GetDirectoryName(new Uri(typeof(StandInCamera).Assembly.CodeBase).LocalPath), "StandInDevices.xml");
 
     internal static readonly List<StandInCamera> All = XDocument.Load(FilePath).Root.Elements().Select(aCamera => new StandInCamera(aCamera)).ToList();
 
