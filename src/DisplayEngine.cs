@@ -511,7 +511,10 @@ namespace SellaVo
 			set
 			{
 				mBackgroundColor = value;
-				// A new brush is made on every set; the previous one is not disposed here.
+				if ( mBackgroundBrush != null )
+				{
+					mBackgroundBrush.Dispose ();
+				}
 				mBackgroundBrush = new SolidBrush( mBackgroundColor );
 			}
 			get

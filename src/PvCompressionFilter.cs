@@ -24,6 +24,10 @@ namespace SellaVo
             {
                 FreeResources();
             }
+            else
+            {
+                FreeResources();
+            }
         }
 
         public void Dispose()

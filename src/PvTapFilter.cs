@@ -13,11 +13,9 @@ namespace SellaVo
             this.Dispose(false);
         }
 
-        /// <summary>
-        /// Empty: an explicit Dispose frees nothing here.
-        /// </summary>
         private void OnDispose()
         {
+            this.FreeResources();
         }
 
         private void OnFinalize()
@@ -58,9 +56,11 @@ namespace SellaVo
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Only the finalizer path calls FreeResources; Dispose(true) leaves the native object
-            // alone.
             if (!disposing)
+            {
+                this.FreeResources();
+            }
+            else
             {
                 this.FreeResources();
             }
