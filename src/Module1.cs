@@ -348,22 +348,22 @@ internal partial class Module1
     /// </summary>
     internal static void ThrowNestedLoadFailure(Exception innerException, Exception nestedException)
     {
-        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
     internal static void ThrowLoadFailure(string errorMessage)
     {
-        throw new b.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     internal static void ThrowLoadFailureWithCause(string errorMessage, Exception innerException)
     {
-        throw new b.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     internal static void RegisterUnloadHandler(EventHandler handler)
     {
-        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -431,31 +431,31 @@ internal partial class Module1
 
     internal static void ResetStartupProgress()
     {
-        s_startupProgress = b.Progress.NotAttempted;
+        s_startupProgress = CrtImplementationDetails.Progress.NotAttempted;
     }
 
     internal static void ResetShutdownProgress()
     {
-        s_shutdownProgress = b.Progress.NotAttempted;
+        s_shutdownProgress = CrtImplementationDetails.Progress.NotAttempted;
     }
 
     internal static void ResetRegistrationProgress()
     {
-        s_registrationProgress = b.Progress.NotAttempted;
+        s_registrationProgress = CrtImplementationDetails.Progress.NotAttempted;
     }
 
     internal static void ResetInitProgress()
     {
-        s_initProgress = b.Progress.NotAttempted;
+        s_initProgress = CrtImplementationDetails.Progress.NotAttempted;
     }
 
-    internal unsafe static void InitializeDefaultAppDomain(b.LanguageSupport* cleanupData)
+    internal unsafe static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* cleanupData)
     {
         SetErrorMessage((ErrorMessageHandle*)cleanupData, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         InitializeDefaultDomainCore();
     }
 
-    internal unsafe static void RegisterUnloadEvents(b.LanguageSupport* cleanupData)
+    internal unsafe static void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* cleanupData)
     {
         SetErrorMessage((ErrorMessageHandle*)cleanupData, "The C++ module failed to load during registration for the unload events.\n");
         RegisterUnloadHandler(OnModuleUnloading);
@@ -509,7 +509,7 @@ internal partial class Module1
     /// wrapped together with the original load failure.
     /// </summary>
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal unsafe static void CleanupAfterLoadFailure(b.LanguageSupport* cleanupData, Exception innerException)
+    internal unsafe static void CleanupAfterLoadFailure(CrtImplementationDetails.LanguageSupport* cleanupData, Exception innerException)
     {
         try
         {
@@ -526,19 +526,19 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static b.LanguageSupport* InitializeLanguageSupport(b.LanguageSupport* pDest)
+    internal unsafe static CrtImplementationDetails.LanguageSupport* InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* pDest)
     {
         AllocErrorMessage((ErrorMessageHandle*)pDest);
         return pDest;
     }
 
-    internal unsafe static void ReleaseLanguageSupport(b.LanguageSupport* pConverter)
+    internal unsafe static void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* pConverter)
     {
         FreeErrorMessage((ErrorMessageHandle*)pConverter);
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal unsafe static void LoadCppModule(b.LanguageSupport* cleanupData)
+    internal unsafe static void LoadCppModule(CrtImplementationDetails.LanguageSupport* cleanupData)
     {
         // Records whether the reference count was taken, so cleanup on failure never decrements a
         // count that was not incremented.
@@ -747,7 +747,7 @@ internal partial class Module1
 
     internal static ModuleHandle GetThisModuleHandle()
     {
-        Type typeFromHandle = typeof(b.ThisModule);
+        Type typeFromHandle = typeof(CrtImplementationDetails.ThisModule);
         return typeFromHandle.Module.ModuleHandle;
     }
 
@@ -767,10 +767,10 @@ internal partial class Module1
     internal static int s_appDomainFlag;
     internal static int s_unloadGuard;
     internal static bool s_pendingFlag;
-    internal static b.Progress s_startupProgress;
-    internal static b.Progress s_shutdownProgress;
-    internal static b.Progress s_registrationProgress;
-    internal static b.Progress s_initProgress;
+    internal static CrtImplementationDetails.Progress s_startupProgress;
+    internal static CrtImplementationDetails.Progress s_shutdownProgress;
+    internal static CrtImplementationDetails.Progress s_registrationProgress;
+    internal static CrtImplementationDetails.Progress s_initProgress;
     internal static bool s_initialized;
     internal static bool s_defaultDomainActive;
     internal static bool s_nativeStartupActive;
@@ -792,7 +792,7 @@ internal partial class Module1
     /// </summary>
     unsafe static Module1()
     {
-        b.LanguageSupport languageSupport;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         InitializeLanguageSupport(&languageSupport);
         try
         {
@@ -839,7 +839,7 @@ internal partial class Module1
         return __scrt_native_dllmain_reason == uint.MaxValue;
     }
 
-    internal unsafe static void InitializeModuleCore(b.LanguageSupport* cleanupData)
+    internal unsafe static void InitializeModuleCore(CrtImplementationDetails.LanguageSupport* cleanupData)
     {
         InitializeDefaultAppDomain(cleanupData);
         SetErrorMessage((ErrorMessageHandle*)cleanupData, "The C++ module failed to load during appdomain initialization.\n");

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Diagnostics.CodeAnalysis;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Executes uninitialization for all initialized modules, providing the same guarantees or

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Load-time state of the module: the 8-byte slot that holds the GCHandle of the current
