@@ -31,9 +31,9 @@ namespace SellaVo
                 get { return mCollection._GetItem(mCurrentIndex); }
             }
             
-            public Enumerator(AbstractEnumerator<T> myArr)
+            public Enumerator(AbstractEnumerator<T> aCollection)
             {
-                mCollection = myArr;
+                mCollection = aCollection;
                 mCurrentIndex = -1;
             }
             

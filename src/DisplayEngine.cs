@@ -714,7 +714,7 @@ namespace SellaVo
 			Invalidate ();
 		}
 
-		internal void OnMouseUp ( Object aSendere, MouseEventArgs aArgs )
+		internal void OnMouseUp ( Object aSender, MouseEventArgs aArgs )
 		{
 			// Mouse capture is released only if a press had captured an ROI anchor.
 			if (mCapturedAnchor != AnchorEnum.NONE) {
@@ -773,7 +773,7 @@ namespace SellaVo
 		/// <summary>
 		/// Called every time a mTimer expires.
 		/// </summary>
-		internal void OnTimedEvent ( Object aSource, EventArgs eEventArgs )
+		internal void OnTimedEvent ( Object aSource, EventArgs aArgs )
 		{
 		    // Decrementing the seed on each tick changes the ROI outline drawn on the next redraw.
 		    mROISeed--;

@@ -11,14 +11,14 @@ internal partial class Module1
     /// handle from AllocHandleSlot; calling this twice reads the zeroed slot and converts a null
     /// IntPtr back into a handle.
     /// </summary>
-    internal static unsafe void ReleaseHandleSlot(HandleSlot* pConverter)
+    internal static unsafe void ReleaseHandleSlot(HandleSlot* pSlot)
     {
         // The slot is read as a 64-bit integer, so every handle slot in this file assumes an
         // 8-byte pointer-sized field at the start of the native struct.
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
     /// <summary>
@@ -26,22 +26,22 @@ internal partial class Module1
     /// through the matching Set method, and the handle stays allocated until the matching Free
     /// call.
     /// </summary>
-    internal static unsafe HandleSlot* AllocHandleSlot(HandleSlot* pConverter)
+    internal static unsafe HandleSlot* AllocHandleSlot(HandleSlot* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
     /// <summary>
     /// Returns the delegate held by the slot's GCHandle, or null if no Set call has happened since
     /// allocation; the cast throws if the target is some other type.
     /// </summary>
-    internal static unsafe SellaVo.OnEventManaged GetEventHandler(EventHandlerHandle* pConverter)
+    internal static unsafe SellaVo.OnEventManaged GetEventHandler(EventHandlerHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (SellaVo.OnEventManaged)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (SellaVo.OnEventManaged)handle.Target;
     }
 
     /// <summary>
@@ -51,8 +51,8 @@ internal partial class Module1
     internal static unsafe EventHandlerHandle* SetEventHandler(EventHandlerHandle* pDest, SellaVo.OnEventManaged pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
@@ -60,79 +60,79 @@ internal partial class Module1
     /// Each Alloc here must be paired with exactly one Free; skipping it leaks a normal GCHandle
     /// and keeps the delegate reachable.
     /// </summary>
-    internal static unsafe void FreeEventHandler(EventHandlerHandle* pConverter)
+    internal static unsafe void FreeEventHandler(EventHandlerHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal static unsafe EventHandlerHandle* AllocEventHandler(EventHandlerHandle* pConverter)
+    internal static unsafe EventHandlerHandle* AllocEventHandler(EventHandlerHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
-    internal static unsafe SellaVo.OnLinkReconnectedManaged GetLinkReconnectedHandler(LinkReconnectedHandle* pConverter)
+    internal static unsafe SellaVo.OnLinkReconnectedManaged GetLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (SellaVo.OnLinkReconnectedManaged)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (SellaVo.OnLinkReconnectedManaged)handle.Target;
     }
 
     internal static unsafe LinkReconnectedHandle* SetLinkReconnectedHandler(LinkReconnectedHandle* pDest, SellaVo.OnLinkReconnectedManaged pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
-    internal static unsafe void FreeLinkReconnectedHandler(LinkReconnectedHandle* pConverter)
+    internal static unsafe void FreeLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal static unsafe LinkReconnectedHandle* AllocLinkReconnectedHandler(LinkReconnectedHandle* pConverter)
+    internal static unsafe LinkReconnectedHandle* AllocLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
-    internal static unsafe SellaVo.OnLinkDisconnectedManaged GetLinkDisconnectedHandler(LinkDisconnectedHandle* pConverter)
+    internal static unsafe SellaVo.OnLinkDisconnectedManaged GetLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (SellaVo.OnLinkDisconnectedManaged)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (SellaVo.OnLinkDisconnectedManaged)handle.Target;
     }
 
     internal static unsafe LinkDisconnectedHandle* SetLinkDisconnectedHandler(LinkDisconnectedHandle* pDest, SellaVo.OnLinkDisconnectedManaged pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
-    internal static unsafe void FreeLinkDisconnectedHandler(LinkDisconnectedHandle* pConverter)
+    internal static unsafe void FreeLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal static unsafe LinkDisconnectedHandle* AllocLinkDisconnectedHandler(LinkDisconnectedHandle* pConverter)
+    internal static unsafe LinkDisconnectedHandle* AllocLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
     /// <summary>
@@ -154,34 +154,34 @@ internal partial class Module1
         return _Where;
     }
 
-    internal static unsafe SellaVo.OnDeviceFoundManaged GetDeviceFoundHandler(DeviceFoundHandle* pConverter)
+    internal static unsafe SellaVo.OnDeviceFoundManaged GetDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (SellaVo.OnDeviceFoundManaged)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (SellaVo.OnDeviceFoundManaged)handle.Target;
     }
 
     internal static unsafe DeviceFoundHandle* SetDeviceFoundHandler(DeviceFoundHandle* pDest, SellaVo.OnDeviceFoundManaged pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
-    internal static unsafe void FreeDeviceFoundHandler(DeviceFoundHandle* pConverter)
+    internal static unsafe void FreeDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal static unsafe DeviceFoundHandle* AllocDeviceFoundHandler(DeviceFoundHandle* pConverter)
+    internal static unsafe DeviceFoundHandle* AllocDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
     internal unsafe static void* PlacementNew(ulong initializer, void* _Where, NativeNewTagFour.__clr_placement_new_t _Rebind)
@@ -312,34 +312,34 @@ internal partial class Module1
         return pThis;
     }
 
-    internal static unsafe SellaVo.OnAcquisitionStateChangedManaged GetAcquisitionStateHandler(AcquisitionStateHandle* pConverter)
+    internal static unsafe SellaVo.OnAcquisitionStateChangedManaged GetAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (SellaVo.OnAcquisitionStateChangedManaged)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (SellaVo.OnAcquisitionStateChangedManaged)handle.Target;
     }
 
     internal static unsafe AcquisitionStateHandle* SetAcquisitionStateHandler(AcquisitionStateHandle* pDest, SellaVo.OnAcquisitionStateChangedManaged pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
-    internal static unsafe void FreeAcquisitionStateHandler(AcquisitionStateHandle* pConverter)
+    internal static unsafe void FreeAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal static unsafe AcquisitionStateHandle* AllocAcquisitionStateHandler(AcquisitionStateHandle* pConverter)
+    internal static unsafe AcquisitionStateHandle* AllocAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
     /// <summary>
@@ -532,9 +532,9 @@ internal partial class Module1
         return pDest;
     }
 
-    internal unsafe static void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* pConverter)
+    internal unsafe static void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* pThis)
     {
-        FreeErrorMessage((ErrorMessageHandle*)pConverter);
+        FreeErrorMessage((ErrorMessageHandle*)pThis);
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -572,34 +572,34 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static string GetErrorMessage(ErrorMessageHandle* pConverter)
+    internal unsafe static string GetErrorMessage(ErrorMessageHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return (string)gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return (string)handle.Target;
     }
 
     internal unsafe static ErrorMessageHandle* SetErrorMessage(ErrorMessageHandle* pDest, string pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 
-    internal unsafe static void FreeErrorMessage(ErrorMessageHandle* pConverter)
+    internal unsafe static void FreeErrorMessage(ErrorMessageHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
-        *(long*)pConverter = 0L;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        handle.Free();
+        *(long*)pSlot = 0L;
     }
 
-    internal unsafe static ErrorMessageHandle* AllocErrorMessage(ErrorMessageHandle* pConverter)
+    internal unsafe static ErrorMessageHandle* AllocErrorMessage(ErrorMessageHandle* pSlot)
     {
         IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pConverter = (long)value;
-        return pConverter;
+        *(long*)pSlot = (long)value;
+        return pSlot;
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]

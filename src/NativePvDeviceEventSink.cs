@@ -77,18 +77,18 @@ internal partial class Module1
     /// <summary>
     /// The target of the GCHandle in a slot from AllocHandleSlot.
     /// </summary>
-    internal static unsafe object GetHandleSlot(HandleSlot* pConverter)
+    internal static unsafe object GetHandleSlot(HandleSlot* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pConverter);
-        GCHandle gCHandle = (GCHandle)value;
-        return gCHandle.Target;
+        IntPtr value = new IntPtr(*(long*)pSlot);
+        GCHandle handle = (GCHandle)value;
+        return handle.Target;
     }
 
     internal static unsafe HandleSlot* SetHandleSlot(HandleSlot* pDest, object pSrc)
     {
         IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = pSrc;
+        GCHandle handle = (GCHandle)value;
+        handle.Target = pSrc;
         return pDest;
     }
 }

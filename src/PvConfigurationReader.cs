@@ -58,23 +58,23 @@ namespace SellaVo
 
         internal unsafe void FreeResources()
         {
-            PvConfigurationReader_ThisPtr tp;
-            PvStringList_ThisPtr tp2;
+            PvConfigurationReader_ThisPtr reader;
+            PvStringList_ThisPtr errorList;
 
             // Each field is set to null after its delete, so calling this again does nothing.
-            if ((tp2 = mInternalErrorList) != null)
+            if ((errorList = mInternalErrorList) != null)
             {
                 //Must free PvStringList, which is a helper
-                Utilities.SellaVo_PvStringList_Free(tp2);
+                Utilities.SellaVo_PvStringList_Free(errorList);
                 // Free runs first to release the strings held by the list; delete then releases
                 // the list itself.
-                Utilities.SellaVo_PvStringList_delete(tp2);
+                Utilities.SellaVo_PvStringList_delete(errorList);
                 mInternalErrorList = null;
             }
 
-            if ((tp=mThis) != null)
+            if ((reader=mThis) != null)
             {
-                Utilities.SellaVo_PvConfigurationReader_delete(tp);
+                Utilities.SellaVo_PvConfigurationReader_delete(reader);
                 mThis = null;
             }
         }
@@ -89,21 +89,21 @@ namespace SellaVo
             // existing entries are kept.
             if (mErrorList != null)
             {
-                PvString_ThisPtr s;
-                PvStringList_ThisPtr sp = mInternalErrorList;
+                PvString_ThisPtr errorString;
+                PvStringList_ThisPtr errorList = mInternalErrorList;
 
-                if (sp != null)
+                if (errorList != null)
                 {
                     // GetIterator returns null for an empty list. GetNext returns null after the
                     // last string, which ends the loop.
-                    s = Utilities.SellaVo_PvStringList_GetIterator(sp);
-                    if (s != null)
+                    errorString = Utilities.SellaVo_PvStringList_GetIterator(errorList);
+                    if (errorString != null)
                     {
                         do
                         {
-                            mErrorList.Add(Marshal.ConvertPvStringPointer(s));
-                            s = Utilities.SellaVo_PvStringList_GetNext(mInternalErrorList);
-                        } while (s != null);
+                            mErrorList.Add(Marshal.ConvertPvStringPointer(errorString));
+                            errorString = Utilities.SellaVo_PvStringList_GetNext(mInternalErrorList);
+                        } while (errorString != null);
                     }
                 }
             }

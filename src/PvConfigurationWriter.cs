@@ -57,23 +57,23 @@ namespace SellaVo
 
         internal unsafe void FreeResources()
         {
-            PvConfigurationWriter_ThisPtr tp;
-            PvStringList_ThisPtr tp2;
+            PvConfigurationWriter_ThisPtr writer;
+            PvStringList_ThisPtr errorList;
 
             // The error list is released before the writer. Nulling each field afterwards means a
             // repeated call skips both deletes.
-            if ((tp2 = mInternalErrorList) != null)
+            if ((errorList = mInternalErrorList) != null)
             {
                 //Must free PvStringList, which is a helper
-                Utilities.SellaVo_PvStringList_Free(tp2);
+                Utilities.SellaVo_PvStringList_Free(errorList);
                 // The list contents are freed before the list object is deleted.
-                Utilities.SellaVo_PvStringList_delete(tp2);
+                Utilities.SellaVo_PvStringList_delete(errorList);
                 mInternalErrorList = null;
             }
 
-            if ((tp = mThis) != null)
+            if ((writer = mThis) != null)
             {
-                Utilities.SellaVo_PvConfigurationWriter_delete(tp);
+                Utilities.SellaVo_PvConfigurationWriter_delete(writer);
                 mThis = null;
             }
         }
@@ -87,21 +87,21 @@ namespace SellaVo
             // Without a caller-supplied list there is nowhere to copy errors, so nothing is read.
             if (mErrorList != null)
             {
-                PvString_ThisPtr s;
-                PvStringList_ThisPtr sp = mInternalErrorList;
+                PvString_ThisPtr errorString;
+                PvStringList_ThisPtr errorList = mInternalErrorList;
 
-                if (sp != null)
+                if (errorList != null)
                 {
                     // The walk starts from the first string. A null result means the native list
                     // is empty.
-                    s = Utilities.SellaVo_PvStringList_GetIterator(sp);
-                    if (s != null)
+                    errorString = Utilities.SellaVo_PvStringList_GetIterator(errorList);
+                    if (errorString != null)
                     {
                         do
                         {
-                            mErrorList.Add(Marshal.ConvertPvStringPointer(s));
-                            s = Utilities.SellaVo_PvStringList_GetNext(mInternalErrorList);
-                        } while (s != null);
+                            mErrorList.Add(Marshal.ConvertPvStringPointer(errorString));
+                            errorString = Utilities.SellaVo_PvStringList_GetNext(mInternalErrorList);
+                        } while (errorString != null);
                     }
                 }
             }

@@ -53,38 +53,38 @@ namespace SellaVo
             if (aInfo.Split(new[] { ':' }).Length == 6)
                 try
                 {
-                    var pvDeviceGEV2 = new PvDeviceGEV();
-                    pvDeviceGEV2.Connect(aInfo);
-                    return pvDeviceGEV2;
+                    var pvDeviceGEV = new PvDeviceGEV();
+                    pvDeviceGEV.Connect(aInfo);
+                    return pvDeviceGEV;
                 }
-                catch (PvException nativeException4)
+                catch (PvException nativeException)
                 {
-                    throw new PvException(nativeException4.Result);
+                    throw new PvException(nativeException.Result);
                 }
 
             if (aInfo.Split(new[] { '-' }).Length == 4)
             {
-                PvDeviceU3V pvDeviceU3V2;
+                PvDeviceU3V pvDeviceU3V;
                 try
                 {
-                    pvDeviceU3V2 = new PvDeviceU3V();
-                    pvDeviceU3V2.Connect(aInfo);
+                    pvDeviceU3V = new PvDeviceU3V();
+                    pvDeviceU3V.Connect(aInfo);
                 }
-                catch (PvException nativeException3)
+                catch (PvException nativeException)
                 {
-                    throw new PvException(nativeException3.Result);
+                    throw new PvException(nativeException.Result);
                 }
 
-                return pvDeviceU3V2;
+                return pvDeviceU3V;
             }
 
             // Any other string tries GigE first and then USB3. If both fail, only the USB3 failure
             // is reported.
             try
             {
-                var pvDeviceGEV3 = new PvDeviceGEV();
-                pvDeviceGEV3.Connect(aInfo);
-                return pvDeviceGEV3;
+                var pvDeviceGEV = new PvDeviceGEV();
+                pvDeviceGEV.Connect(aInfo);
+                return pvDeviceGEV;
             }
             catch (PvException)
             {
@@ -94,9 +94,9 @@ namespace SellaVo
                     pvDeviceU3V.Connect(aInfo);
                     return pvDeviceU3V;
                 }
-                catch (PvException nativeException2)
+                catch (PvException nativeException)
                 {
-                    throw new PvException(nativeException2.Result);
+                    throw new PvException(nativeException.Result);
                 }
             }
         }
@@ -105,63 +105,63 @@ namespace SellaVo
         /// Each raise method copies the event into a local first, so a handler removed on another
         /// thread cannot leave a null delegate to be called.
         /// </summary>
-        protected void raise_OnLinkDisconnected(PvDevice value0)
+        protected void raise_OnLinkDisconnected(PvDevice aDevice)
         {
             OnLinkDisconnectedHandler onLinkDisconnected = OnLinkDisconnected;
-            if (onLinkDisconnected != null) onLinkDisconnected(value0);
+            if (onLinkDisconnected != null) onLinkDisconnected(aDevice);
         }
 
-        protected void raise_OnLinkReconnected(PvDevice value0)
+        protected void raise_OnLinkReconnected(PvDevice aDevice)
         {
             OnLinkReconnectedHandler onLinkReconnected = OnLinkReconnected;
-            if (onLinkReconnected != null) onLinkReconnected(value0);
+            if (onLinkReconnected != null) onLinkReconnected(aDevice);
         }
 
-        protected unsafe void raise_OnEvent(PvDevice value0, ushort value1, ushort value2, ulong value3,
-            ulong value4, byte* value5, uint value6)
+        protected unsafe void raise_OnEvent(PvDevice aDevice, ushort aEventID, ushort aChannel, ulong aBlockID,
+            ulong aTimestamp, byte* aData, uint aDataLength)
         {
             OnEvent onEvent = OnEvent;
-            if (onEvent != null) onEvent(value0, value1, value2, value3, value4, value5, value6);
+            if (onEvent != null) onEvent(aDevice, aEventID, aChannel, aBlockID, aTimestamp, aData, aDataLength);
         }
 
-        protected void raise_OnEventSafe(PvDevice value0, ushort value1, ushort value2, ulong value3,
-            ulong value4, byte[] value5)
+        protected void raise_OnEventSafe(PvDevice aDevice, ushort aEventID, ushort aChannel, ulong aBlockID,
+            ulong aTimestamp, byte[] aData)
         {
             OnEventSafe onEventSafe = OnEventSafe;
-            if (onEventSafe != null) onEventSafe(value0, value1, value2, value3, value4, value5);
+            if (onEventSafe != null) onEventSafe(aDevice, aEventID, aChannel, aBlockID, aTimestamp, aData);
         }
 
-        protected void raise_OnEventGenICam(PvDevice value0, ushort value1, ushort value2,
-            ulong value3, ulong value4, List<PvGenParameter> value5)
+        protected void raise_OnEventGenICam(PvDevice aDevice, ushort aEventID, ushort aChannel,
+            ulong aBlockID, ulong aTimestamp, List<PvGenParameter> aData)
         {
             OnEventGenICam onEventGenICam = OnEventGenICam;
-            if (onEventGenICam != null) onEventGenICam(value0, value1, value2, value3, value4, value5);
+            if (onEventGenICam != null) onEventGenICam(aDevice, aEventID, aChannel, aBlockID, aTimestamp, aData);
         }
 
-        protected unsafe void raise_OnCmdLinkRead(PvDevice value0, byte* value1, long value2,
-            long value3)
+        protected unsafe void raise_OnCmdLinkRead(PvDevice aDevice, byte* aBuffer, long aAddress,
+            long aLength)
         {
             OnCmdLinkRead onCmdLinkRead = OnCmdLinkRead;
-            if (onCmdLinkRead != null) onCmdLinkRead(value0, value1, value2, value3);
+            if (onCmdLinkRead != null) onCmdLinkRead(aDevice, aBuffer, aAddress, aLength);
         }
 
-        protected void raise_OnCmdLinkReadSafe(PvDevice value0, byte[] value1, long value2)
+        protected void raise_OnCmdLinkReadSafe(PvDevice aDevice, byte[] aBuffer, long aAddress)
         {
             OnCmdLinkReadSafe onCmdLinkReadSafe = OnCmdLinkReadSafe;
-            if (onCmdLinkReadSafe != null) onCmdLinkReadSafe(value0, value1, value2);
+            if (onCmdLinkReadSafe != null) onCmdLinkReadSafe(aDevice, aBuffer, aAddress);
         }
 
-        protected unsafe void raise_OnCmdLinkWrite(PvDevice value0, byte* value1, long value2,
-            long value3)
+        protected unsafe void raise_OnCmdLinkWrite(PvDevice aDevice, byte* aBuffer, long aAddress,
+            long aLength)
         {
             OnCmdLinkWrite onCmdLinkWrite = OnCmdLinkWrite;
-            if (onCmdLinkWrite != null) onCmdLinkWrite(value0, value1, value2, value3);
+            if (onCmdLinkWrite != null) onCmdLinkWrite(aDevice, aBuffer, aAddress, aLength);
         }
 
-        protected void raise_OnCmdLinkWriteSafe(PvDevice value0, byte[] value1, long value2)
+        protected void raise_OnCmdLinkWriteSafe(PvDevice aDevice, byte[] aBuffer, long aAddress)
         {
             OnCmdLinkWriteSafe onCmdLinkWriteSafe = OnCmdLinkWriteSafe;
-            if (onCmdLinkWriteSafe != null) onCmdLinkWriteSafe(value0, value1, value2);
+            if (onCmdLinkWriteSafe != null) onCmdLinkWriteSafe(aDevice, aBuffer, aAddress);
         }
 
         /// <summary>
@@ -289,17 +289,17 @@ namespace SellaVo
 
                 var localList = mEventGenICamList;
                 localList.Clear();
-                var firstParameter = Module1.PvGenParameterListGetFirst((PvGenParameterList*)aData);
+                var parameter = Module1.PvGenParameterListGetFirst((PvGenParameterList*)aData);
 
-                if (firstParameter != null)
+                if (parameter != null)
                     do
                     {
                         // Every native parameter is mapped to its cached wrapper through
                         // Parameters, so the same native parameter always gives back the same
                         // object.
-                        localList.Add(Parameters.GetParameterWrapper(firstParameter));
-                        firstParameter = Module1.PvGenParameterListGetNext((PvGenParameterList*)aData);
-                    } while (firstParameter != null);
+                        localList.Add(Parameters.GetParameterWrapper(parameter));
+                        parameter = Module1.PvGenParameterListGetNext((PvGenParameterList*)aData);
+                    } while (parameter != null);
 
                 var eventGenICam = OnEventGenICam;
                 if (eventGenICam != null) eventGenICam(this, aEventID, aChannel, aBlockID, aTimestamp, localList);
@@ -322,29 +322,29 @@ namespace SellaVo
             mGenLink = null;
             mThis = null;
             mEventGenICamList = null;
-            var rawVector = (NativePvDeviceEventSink*)Module1.@new(104UL);
+            var sinkMemory = (NativePvDeviceEventSink*)Module1.@new(104UL);
             NativePvDeviceEventSink* sink;
-            var num = 0;
+            var constructed = 0;
 
             try
             {
-                if (rawVector != null)
+                if (sinkMemory != null)
                 {
-                    sink = Module1.NativePvDeviceEventSinkConstruct(rawVector, OnLinkDisconnectedLink, OnLinkReconnectedLink,
+                    sink = Module1.NativePvDeviceEventSinkConstruct(sinkMemory, OnLinkDisconnectedLink, OnLinkReconnectedLink,
                         OnEventLink, OnEventGenICamLink, OnCmdLinkReadLink, OnCmdLinkWriteLink);
-                    num = 1;
+                    constructed = 1;
                 }
                 else
                 {
                     sink = null;
-                    num = 1;
+                    constructed = 1;
                 }
             }
             finally
             {
-                // The block is deleted only if construction throws, which leaves num at 0. Once
+                // The block is deleted only if construction throws, which leaves constructed at 0. Once
                 // the sink is built, it belongs to mSink.
-                if (num == 0) Module1.delete(rawVector, 104UL);
+                if (constructed == 0) Module1.delete(sinkMemory, 104UL);
             }
 
             mSink = sink;

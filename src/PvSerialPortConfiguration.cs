@@ -13,9 +13,9 @@ internal struct PvSerialPortConfiguration
     private int mData;
 
     [SpecialName]
-    unsafe public static void Apply(PvSerialPortConfiguration* _this)
+    unsafe public static void Apply(PvSerialPortConfiguration* aThis)
     {
-        // _this must point to a live native configuration.
-        Module1.PvSerialPortConfiguration_Apply(_this);
+        // aThis must point to a live native configuration.
+        Module1.PvSerialPortConfiguration_Apply(aThis);
     }
 }

@@ -12,8 +12,8 @@ internal struct PvString
 	private long mStorage;
 
 	[SpecialName]
-	public static unsafe void DestroyString(PvString* A_0)
+	public static unsafe void DestroyString(PvString* aThis)
 	{
-		Module1.DestroyNativeString(A_0);
+		Module1.DestroyNativeString(aThis);
 	}
 }
