@@ -277,9 +277,7 @@ namespace SellaVo
 			// release it first.
 			mViewPortMutex.WaitOne ();
 			PvImage lImg = aBuffer.Image;
-			bool lImgIsValid = lImg != null;
-			Debug.Assert (lImgIsValid);
-			var lData = lImg.DataPointer;
+			Debug.Assert (lImg != null);
 			// Width and height are cut to 16 bits for this check only; the stored buffer size
 			// below uses the full values.
 			ushort lWidth = ( ushort )lImg.Width;
@@ -640,11 +638,9 @@ namespace SellaVo
 			mBufferGate.WaitOne ();
 
 			PvImage lSrcImg = aBuffer.Image;
-			bool lSrcImgIsValid = lSrcImg != null;
-			Debug.Assert ( lSrcImgIsValid );
+			Debug.Assert ( lSrcImg != null );
 			PvImage lDstImg = mBuffer.Image;
-			bool lDstImgIsValid = lDstImg != null;
-			Debug.Assert ( lDstImgIsValid );
+			Debug.Assert ( lDstImg != null );
 			// Alloc new buffer if necessary
 			if ( lDstImg.Width != lSrcImg.Width || lDstImg.Height != lSrcImg.Height )
 			{

@@ -15,8 +15,7 @@ internal partial class Module1
     {
         // The slot is read as a 64-bit integer, so every handle slot in this file assumes an
         // 8-byte pointer-sized field at the start of the native struct.
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
@@ -28,8 +27,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe HandleSlot* AllocHandleSlot(HandleSlot* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
@@ -39,8 +37,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe SellaVo.OnEventManaged GetEventHandler(EventHandlerHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (SellaVo.OnEventManaged)handle.Target;
     }
 
@@ -50,8 +47,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe EventHandlerHandle* SetEventHandler(EventHandlerHandle* pDest, SellaVo.OnEventManaged pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
@@ -62,76 +58,66 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeEventHandler(EventHandlerHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal static unsafe EventHandlerHandle* AllocEventHandler(EventHandlerHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
     internal static unsafe SellaVo.OnLinkReconnectedManaged GetLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (SellaVo.OnLinkReconnectedManaged)handle.Target;
     }
 
     internal static unsafe LinkReconnectedHandle* SetLinkReconnectedHandler(LinkReconnectedHandle* pDest, SellaVo.OnLinkReconnectedManaged pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
 
     internal static unsafe void FreeLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal static unsafe LinkReconnectedHandle* AllocLinkReconnectedHandler(LinkReconnectedHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
     internal static unsafe SellaVo.OnLinkDisconnectedManaged GetLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (SellaVo.OnLinkDisconnectedManaged)handle.Target;
     }
 
     internal static unsafe LinkDisconnectedHandle* SetLinkDisconnectedHandler(LinkDisconnectedHandle* pDest, SellaVo.OnLinkDisconnectedManaged pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
 
     internal static unsafe void FreeLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal static unsafe LinkDisconnectedHandle* AllocLinkDisconnectedHandler(LinkDisconnectedHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
@@ -156,31 +142,27 @@ internal partial class Module1
 
     internal static unsafe SellaVo.OnDeviceFoundManaged GetDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (SellaVo.OnDeviceFoundManaged)handle.Target;
     }
 
     internal static unsafe DeviceFoundHandle* SetDeviceFoundHandler(DeviceFoundHandle* pDest, SellaVo.OnDeviceFoundManaged pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
 
     internal static unsafe void FreeDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal static unsafe DeviceFoundHandle* AllocDeviceFoundHandler(DeviceFoundHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
@@ -314,31 +296,27 @@ internal partial class Module1
 
     internal static unsafe SellaVo.OnAcquisitionStateChangedManaged GetAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (SellaVo.OnAcquisitionStateChangedManaged)handle.Target;
     }
 
     internal static unsafe AcquisitionStateHandle* SetAcquisitionStateHandler(AcquisitionStateHandle* pDest, SellaVo.OnAcquisitionStateChangedManaged pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
 
     internal static unsafe void FreeAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal static unsafe AcquisitionStateHandle* AllocAcquisitionStateHandler(AcquisitionStateHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
@@ -371,8 +349,7 @@ internal partial class Module1
     {
         // Reasons 0 and 1 mean the native DllMain is still running, so managed code must not run;
         // any other value is allowed.
-        uint num = __scrt_native_dllmain_reason;
-        switch (num)
+        switch (__scrt_native_dllmain_reason)
         {
         default:
             return true;
@@ -387,7 +364,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int KeepAliveCallback(void* cookie)
     {
-        GC.KeepAlive((object)int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -405,7 +382,7 @@ internal partial class Module1
         {
             result = 0;
         }
-        return (byte)result != 0;
+        return result != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -574,31 +551,27 @@ internal partial class Module1
 
     internal unsafe static string GetErrorMessage(ErrorMessageHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return (string)handle.Target;
     }
 
     internal unsafe static ErrorMessageHandle* SetErrorMessage(ErrorMessageHandle* pDest, string pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }
 
     internal unsafe static void FreeErrorMessage(ErrorMessageHandle* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         handle.Free();
         *(long*)pSlot = 0L;
     }
 
     internal unsafe static ErrorMessageHandle* AllocErrorMessage(ErrorMessageHandle* pSlot)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc(null);
-        *(long*)pSlot = (long)value;
+        *(long*)pSlot = (long)(IntPtr)GCHandle.Alloc(null);
         return pSlot;
     }
 
@@ -616,8 +589,7 @@ internal partial class Module1
     {
         if (s_storedHandle != null)
         {
-            IntPtr ptr = new IntPtr(s_storedHandle);
-            return (ValueType)GCHandle.FromIntPtr(ptr);
+            return GCHandle.FromIntPtr(new IntPtr(s_storedHandle));
         }
         return null;
     }
@@ -640,7 +612,7 @@ internal partial class Module1
         {
             result = 0;
         }
-        return (byte)result != 0;
+        return result != 0;
     }
 
     /// <summary>
@@ -661,7 +633,7 @@ internal partial class Module1
     {
         // The depth is a ushort, so an unmatched decrement from zero wraps to 65535 instead of
         // reaching zero.
-        s_lockDepth = (ushort)(s_lockDepth + -1);
+        s_lockDepth--;
         if (s_lockDepth == 0)
         {
             ClearLockObject();
@@ -670,14 +642,12 @@ internal partial class Module1
 
     internal static void EnterLock()
     {
-        object obj = GetLockObject();
-        Monitor.Enter(obj);
+        Monitor.Enter(GetLockObject());
     }
 
     internal static void ExitLock()
     {
-        object obj = GetLockObject();
-        Monitor.Exit(obj);
+        Monitor.Exit(GetLockObject());
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -719,12 +689,11 @@ internal partial class Module1
     internal unsafe static int _initatexit_m()
     {
         int result = 0;
-        if (IncrementAndCheckLock() == true)
+        if (IncrementAndCheckLock())
         {
             // The 256 bytes hold 32 entries of 8 bytes each, which matches the list size of 32 set
             // below; the begin and end pointers start equal, meaning the list is empty.
-            IntPtr intPtr = Marshal.AllocHGlobal(256);
-            s_onExitBegin = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+            s_onExitBegin = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             s_onExitEnd = s_onExitBegin;
             s_exitListSize = 32uL;
             result = 1;
@@ -734,10 +703,9 @@ internal partial class Module1
 
     internal unsafe static int _initatexit_app_domain()
     {
-        if (IncrementAndCheckLock() == true)
+        if (IncrementAndCheckLock())
         {
-            IntPtr intPtr = Marshal.AllocHGlobal(256);
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32uL;
         }
@@ -747,18 +715,15 @@ internal partial class Module1
 
     internal static ModuleHandle GetThisModuleHandle()
     {
-        Type typeFromHandle = typeof(CrtImplementationDetails.ThisModule);
-        return typeFromHandle.Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     internal unsafe static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
     {
-        ModuleHandle moduleHandle = GetThisModuleHandle();
         // The method token is passed as the pointer value itself and narrowed to int before it is
         // resolved against this module.
-        RuntimeMethodHandle runtimeMethodHandle = moduleHandle.ResolveMethodHandle((int)(nint)methodToken);
-        IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
-        return (delegate*<void*>)functionPointer.ToPointer();
+        RuntimeMethodHandle runtimeMethodHandle = GetThisModuleHandle().ResolveMethodHandle((int)(nint)methodToken);
+        return (delegate*<void*>)runtimeMethodHandle.GetFunctionPointer().ToPointer();
     }
 
     internal static ushort s_lockDepth;

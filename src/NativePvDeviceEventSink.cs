@@ -79,15 +79,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe object GetHandleSlot(HandleSlot* pSlot)
     {
-        IntPtr value = new IntPtr(*(long*)pSlot);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pSlot);
         return handle.Target;
     }
 
     internal static unsafe HandleSlot* SetHandleSlot(HandleSlot* pDest, object pSrc)
     {
-        IntPtr value = new IntPtr(*(long*)pDest);
-        GCHandle handle = (GCHandle)value;
+        GCHandle handle = (GCHandle)new IntPtr(*(long*)pDest);
         handle.Target = pSrc;
         return pDest;
     }

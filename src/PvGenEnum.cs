@@ -29,12 +29,10 @@ namespace SellaVo
             /// </summary>
             public virtual bool MoveNext()
             {
-                // The count is widened to long before subtracting one, so zero entries give a
-                // limit of -1 and the first call returns false.
-                var num = mEnum.EntriesCount - 1L;
+                // Zero entries give a last index of -1, so the first call returns false.
+                var lastIndex = mEnum.EntriesCount - 1L;
                 var index = mCurrentIndex;
-                var num2 = num;
-                if (index < num2)
+                if (index < lastIndex)
                 {
                     mCurrentIndex = index + 1;
                     return true;

@@ -52,10 +52,9 @@ public partial struct PvResult
     public override string ToString()
     {
         string text = CodeString;
-        string text2 = mDescription;
-        if (!string.IsNullOrEmpty(text2))
+        if (!string.IsNullOrEmpty(mDescription))
         {
-            text = text + ": " + text2;
+            text = text + ": " + mDescription;
         }
 
         return text;

@@ -68,7 +68,7 @@ namespace SellaVo
         internal unsafe PvStream()
         {
             mPvStreamFree = false;
-            mThis = (global::PvStream*)0L;
+            mThis = null;
             mWrappersMap = new Dictionary<nint, PvBuffer>();
         }
 

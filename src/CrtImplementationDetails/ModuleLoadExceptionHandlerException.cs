@@ -40,9 +40,7 @@ namespace CrtImplementationDetails
 		{
 			// Reads back the nested exception under the same "NestedException" key that
 			// GetObjectData writes.
-			Type type = typeof(System.Exception);
-			String fieldName = "NestedException";
-			NestedException = (System.Exception) ( info.GetValue ( fieldName, type ) );
+			NestedException = (System.Exception) ( info.GetValue ( "NestedException", typeof(System.Exception) ) );
 			GC.KeepAlive( this );
 		}
 
@@ -116,12 +114,10 @@ namespace CrtImplementationDetails
 			base.GetObjectData (
 				info,
 				context );
-			Type type = typeof(System.Exception);
-			System.Exception exc = m_NestedException;
 			info.AddValue (
 				"NestedException",
-				exc,
-				type );
+				m_NestedException,
+				typeof(System.Exception) );
 			GC.KeepAlive( this );
 		}
 	}
