@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime;
 
-// Implementation for the ref class PvBufferWriter.
-//
 namespace SellaVo
 {
     public partial class PvBufferWriter : IDisposable
@@ -22,15 +20,11 @@ namespace SellaVo
             // the finalizer thread.
             if (disposing)
             {
-                // Dtor block, deterministic cleanup.
                 FreeResources();
-                // dtor block end.
             }
             else
             {
-                // Dtor block, finalizer cleanup.
                 FreeResources();
-                // dtor block end.
             }
         }
         public void Dispose()

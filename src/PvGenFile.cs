@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime;
 
-// Implementation for the ref class PvGenFile.
-//
 namespace SellaVo
 {
     public partial class PvGenFile : IDisposable
@@ -29,15 +27,11 @@ namespace SellaVo
             // touch other managed objects.
             if (disposing)
             {
-                // Dtor block, deterministic cleanup.
                 FreeResources();
-                // dtor block end.
             }
             else
             {
-                // Dtor block, finalizer cleanup.
                 FreeResources();
-                // dtor block end.
             }
         }
         public void Dispose()

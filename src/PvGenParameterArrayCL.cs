@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime;
 
-// Implementation for the ref class PvGenParameterArrayCL.
-//
 namespace SellaVo
 {
     public partial class PvGenParameterArrayCL : PvGenParameterArray
@@ -22,15 +20,11 @@ namespace SellaVo
                 // FreeResources throws.
                 try
                 {
-                    // Dtor block, deterministic cleanup.
                     FreeResources();
-                    // dtor block end.
                 }
                 finally
                 {
-                    // Expanding dtor: Call base class dtor.
                     base.Dispose(aDisposing);
-                    // dtor end.
                 }
 
                 // Returning keeps the finalizer-path block below from running a second time.
@@ -41,15 +35,11 @@ namespace SellaVo
             // reached through finally.
             try
             {
-                // Dtor block, finalizer cleanup.
                 FreeResources();
-                // dtor block end.
             }
             finally
             {
-                // Expanding dtor: Call base class dtor.
                 base.Dispose(aDisposing);
-                // dtor end.
             }
         }
     }

@@ -1,8 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-// Implementation for a value (struct) class.
-//
 [StructLayout(LayoutKind.Sequential, Size=16)]
 [NativeCppClass]
 internal struct PvSerialPortConfiguration

@@ -2,8 +2,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
 
-// Implementation for the ref class PvUSBHostController.
-//
 namespace SellaVo
 {
     /// <summary>
@@ -23,16 +21,12 @@ namespace SellaVo
             // paths apart.
             if (aDisposing)
             {
-                // Expanding dtor: Call base class dtor.
                 base.Dispose(aDisposing);
-                // dtor end.
 
                 return; 
             }
 
-            // Expanding dtor: Call base class dtor.
             base.Dispose(aDisposing);
-            // dtor end.
         }
     }
 }

@@ -1,8 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime;
 
-// Implementation for the value (struct) class PvVersion.
-//
 namespace SellaVo
 {
     /// <summary>

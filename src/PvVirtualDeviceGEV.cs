@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime;
 
-// Implementation for the ref class PvVirtualDeviceGEV.
-//
 namespace SellaVo
 {
     public class PvVirtualDeviceGEV : IDisposable
@@ -45,15 +43,11 @@ namespace SellaVo
         {
             if (disposing)
             {
-                // Dtor block, deterministic cleanup.
                 FreeResources();
-                // dtor block end.
             }
             else
             {
-                // Dtor block, finalizer cleanup.
                 FreeResources();
-                // dtor block end.
             }
         }
 
