@@ -8,6 +8,6 @@ namespace vc.cppcli.attributes.r
 	[AttributeUsage(System.AttributeTargets.Assembly, AllowMultiple = true)]
 	class CppInlineNamespaceAttribute : System.Attribute
 	{
-		public CppInlineNamespaceAttribute(string A_0) { }
+		public CppInlineNamespaceAttribute(string name) { }
 	}
 }
